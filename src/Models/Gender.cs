@@ -1,0 +1,12 @@
+namespace Belvevel.Ops.Models
+{
+    /// <summary>
+    /// IContact keeps gender as a string, not this enum.
+    /// </summary>
+    public enum Gender
+    {
+        Male,
+        Female,
+        Other
+    }
+}

@@ -1,0 +1,11 @@
+namespace Belvevel.Ops.Models
+{
+    /// <summary>
+    /// Direction of a payment.
+    /// </summary>
+    public enum PaymentType
+    {
+        Credit,
+		Refund
+    }
+}
