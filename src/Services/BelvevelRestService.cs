@@ -7,13 +7,10 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Net.Http.Headers;
 using Acr.UserDialogs;
-using Plugin.Media.Abstractions;
 using Belvevel.Ops.Models.Security;
-using Belvevel.Ops.Models.WorkLogs;
 using Belvevel.Ops.Interfaces;
 using Belvevel.Ops.Models;
 using Xamarin.Forms;
-using Belvevel.Ops.Pages.Templates;
 using Belvevel.Models;
 
 namespace Belvevel.Ops.Services

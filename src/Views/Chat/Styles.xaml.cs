@@ -8,5 +8,9 @@ namespace Belvevel.Ops.Views.Chat
     [Preserve(AllMembers = true)]
     public partial class Styles : ResourceDictionary
     {
+        public Styles()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Belvevel.Ops.Views.Login
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LoginPage : ContentPage
     {
-        public LoginPage()
-        {
-            InitializeComponent();
-        }
-
         protected override void OnAppearing()
         {
             if (Device.RuntimePlatform == Device.Android)

@@ -1,0 +1,72 @@
+using System.Security;
+using System.Threading.Tasks;
+using Belvevel.Ops.Models;
+using Belvevel.Ops.Security;
+using Belvevel.Ops.Services;
+using Xunit;
+
+namespace Belvevel.Ops.Tests
+{
+    [Collection("app")]
+    public class SignInTests
+    {
+        readonly AppFixture _app;
+        public SignInTests(AppFixture app) => _app = app;
+
+        [Fact]
+        public void StartShowsTheLoginScreen()
+        {
+            var text = _app.Start().Render();
+            Assert.Contains("Log In", text);
+            Assert.Contains("(Email)", text);
+            Assert.Contains("(Password)", text);
+            Assert.Contains("LOG IN", text);
+            Assert.Contains("Sign Up", text);
+        }
+
+        [Fact]
+        public void SigningInShowsTheCategories()
+        {
+            var text = _app.SignIn("staff@belvevel.test", "staff123").Render();
+            Assert.Contains("Categories", text);
+            Assert.Contains("Accident Benefits", text);
+            Assert.Equal("staff@belvevel.test", App.LoginManager.CurrentUser.Email);
+        }
+
+        [Fact]
+        public void WrongPasswordAlertsAndStaysOnLogin()
+        {
+            var text = _app.SignIn("staff@belvevel.test", "wrong");
+            Assert.Contains("[alert] Error", text.Render() + text.Do("ok"));
+            Assert.Contains("LOG IN", text.Render());
+            Assert.Null(App.LoginManager.CurrentUser);
+        }
+
+        [Fact]
+        public void DisabledUserGetsTheDisabledMessage()
+        {
+            var screen = _app.Start();
+            screen.Do("type Email disabled@belvevel.test");
+            screen.Do("type Password disabled123");
+            Assert.Contains(Properties.Resources.UserDisabled, screen.Do("tap LOG IN"));
+        }
+
+        [Fact]
+        public async Task EmptyPasswordSendsNothing()
+        {
+            Assert.Equal(LoginActionStatus.Canceled, await App.LoginManager.Login(LoginProvider.Custom, new UserLoginInfo("staff@belvevel.test", "", LoginType.User)));
+            Assert.Null(App.LoginManager.LoginContext.GetAccessToken().Result);
+        }
+
+        [Fact]
+        public async Task ServerErrorsBecomeExceptions()
+        {
+            _app.Start();
+            // A 401 is a SecurityException whose body is never read.
+            await Assert.ThrowsAsync<SecurityException>(() => BelvevelRestService.Instance.Authenticate(new UserLoginInfo("staff@belvevel.test", "wrong", LoginType.User)));
+            // Any other failure carries the server's Message.
+            var ex = await Assert.ThrowsAsync<System.Exception>(() => BelvevelRestService.Instance.CreateUserPending(new User { Email = "staff@belvevel.test", UserName = "staff@belvevel.test" }));
+            Assert.Contains("staff@belvevel.test", ex.Message);
+        }
+    }
+}
