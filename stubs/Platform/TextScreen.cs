@@ -322,6 +322,8 @@ namespace Platform
             Enable(view);
             if (EmbeddedPage?.Invoke(view) is Page embedded)
             {
+                // A renderer parents the hosted page to its view, so resources and styles flow down.
+                if (embedded.Parent == null) embedded.Parent = view;
                 f.Embedded.Add((embedded, view));
                 WalkPage(f, embedded, depth);
                 return;
