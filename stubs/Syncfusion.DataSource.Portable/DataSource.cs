@@ -89,4 +89,3 @@ namespace Syncfusion.DataSource
     }
 }
 
-namespace Syncfusion.DataSource.Extensions { internal static class Placeholder { } }
