@@ -1,4 +1,4 @@
-// Stand-in for Syncfusion's SfButton (not served here): a border showing a Label with Text (or the caller's Content); a tap raises Clicked and runs Command.
+// Stand-in for Syncfusion's SfButton (not served here): a border showing a Label with Text (or the caller's Content); a tap raises Clicked and runs Command, which also decides whether it is enabled.
 using System;
 using System.Windows.Input;
 using StandIn;
@@ -11,8 +11,8 @@ namespace Syncfusion.XForms.Buttons
     public class SfButton : SfBorder
     {
         public static readonly BindableProperty TextProperty = Bp.P<SfButton, string>(nameof(Text));
-        public static readonly BindableProperty CommandProperty = Bp.P<SfButton, ICommand>(nameof(Command));
-        public static readonly BindableProperty CommandParameterProperty = Bp.P<SfButton, object>(nameof(CommandParameter));
+        public static readonly BindableProperty CommandProperty = Bp.P<SfButton, ICommand>(nameof(Command), changed: (b, o, n) => ((SfButton)b).Hook((ICommand)o, (ICommand)n));
+        public static readonly BindableProperty CommandParameterProperty = Bp.P<SfButton, object>(nameof(CommandParameter), changed: (b, o, n) => ((SfButton)b).CanExecuteChanged(b, EventArgs.Empty));
         public static readonly BindableProperty TextColorProperty = Bp.P<SfButton, Color>(nameof(TextColor), Color.Default);
         public static readonly BindableProperty FontFamilyProperty = Bp.P<SfButton, string>(nameof(FontFamily));
         public static readonly BindableProperty FontSizeProperty = Bp.P<SfButton, double>(nameof(FontSize), 14d);
@@ -49,6 +49,16 @@ namespace Syncfusion.XForms.Buttons
         public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
         public bool HasRipple { get => (bool)GetValue(HasRippleProperty); set => SetValue(HasRippleProperty, value); }
         public SfLinearGradientBrush BackgroundGradient { get => (SfLinearGradientBrush)GetValue(BackgroundGradientProperty); set => SetValue(BackgroundGradientProperty, value); }
+
+        // The button is enabled while its command can execute, as a Button is.
+        void Hook(ICommand old, ICommand command)
+        {
+            if (old != null) old.CanExecuteChanged -= CanExecuteChanged;
+            if (command != null) command.CanExecuteChanged += CanExecuteChanged;
+            CanExecuteChanged(this, EventArgs.Empty);
+        }
+
+        void CanExecuteChanged(object sender, EventArgs e) => IsEnabled = Command?.CanExecute(CommandParameter) ?? true;
 
         // A disabled button ignores taps; the command runs only when it can execute.
         public void SendClicked()

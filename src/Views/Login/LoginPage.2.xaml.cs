@@ -233,7 +233,6 @@ namespace Belvevel.Ops.Views.Login
             appleButton = new SfButton
             {
                 StyleId = "appleButton",
-                IsVisible = false,
                 Margin = new Thickness(0d, 16d, 0d, 16d),
                 CornerRadius = new Thickness(20d),
                 HeightRequest = 40d
