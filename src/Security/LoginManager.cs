@@ -263,6 +263,8 @@ namespace Belvevel.Ops.Security
             {
                 await SocialLoginContext.Logout();
             }
+            if (LoginContext != null)
+                await LoginContext.Logout();
 
             CurrentClient = null;
             CurrentUser = null;
