@@ -28,8 +28,6 @@ namespace Belvevel.Ops.Properties
         public static string DocumentApproved => Get(nameof(DocumentApproved));
         public static string ESignaturePageTitle => Get(nameof(ESignaturePageTitle));
         public static string Error => Get(nameof(Error));
-        public static string ForgotPassword => Get(nameof(ForgotPassword));
-        public static string ForgotPasswordMessage => Get(nameof(ForgotPasswordMessage));
         public static string MyFileViewer => Get(nameof(MyFileViewer));
         public static string NewClientPageTitle => Get(nameof(NewClientPageTitle));
         public static string NoPayment => Get(nameof(NoPayment));

@@ -84,11 +84,10 @@ namespace Belvevel.Ops.ViewModels.Login
         }
 
         /// <summary>
-        /// No service resets a password, so the user is told whom to ask.
+        /// No service resets a password, so the tapped label is all the command gets.
         /// </summary>
-        async void ForgotPasswordClicked(object obj)
+        void ForgotPasswordClicked(object obj)
         {
-            await App.DisplayAlert(Resources.ForgotPassword, Resources.ForgotPasswordMessage, Resources.OK);
         }
     }
 }
