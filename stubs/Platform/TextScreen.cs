@@ -322,8 +322,10 @@ namespace Platform
             Enable(view);
             if (EmbeddedPage?.Invoke(view) is Page embedded)
             {
-                // A renderer parents the hosted page to its view, so resources and styles flow down.
-                if (embedded.Parent == null) embedded.Parent = view;
+                // A renderer parents the hosted page to its view's page (a page's parent must be a page), so resources and styles flow down.
+                Element host = view;
+                while (host != null && host is not Page) host = host.Parent;
+                if (embedded.Parent == null) embedded.Parent = host;
                 f.Embedded.Add((embedded, view));
                 WalkPage(f, embedded, depth);
                 return;
