@@ -17,6 +17,8 @@ namespace Belvevel.Ops.Properties
 
         static string Get(string name) => ResourceManager.GetString(name, Culture);
 
+        public static string AccountDisabled => Get(nameof(AccountDisabled));
+        public static string AccountEnabled => Get(nameof(AccountEnabled));
         public static string AccountPickListPageTitle => Get(nameof(AccountPickListPageTitle));
         public static string AdditionalFee => Get(nameof(AdditionalFee));
         public static string ChangesApplied => Get(nameof(ChangesApplied));
@@ -31,6 +33,7 @@ namespace Belvevel.Ops.Properties
         public static string ForgotPassword => Get(nameof(ForgotPassword));
         public static string ForgotPasswordMessage => Get(nameof(ForgotPasswordMessage));
         public static string MyFileViewer => Get(nameof(MyFileViewer));
+        public static string NewAccountPageTitle => Get(nameof(NewAccountPageTitle));
         public static string NewClientPageTitle => Get(nameof(NewClientPageTitle));
         public static string NoPayment => Get(nameof(NoPayment));
         public static string OK => Get(nameof(OK));

@@ -19,6 +19,17 @@ namespace Belvevel.Ops.Views.Catalog
     {
         #region Layout
 
+        private AccountListViewModel viewModel;
+        private SfButton SearchButton;
+        private StackLayout Title;
+        private SfButton BackToTitle;
+        private BorderlessEntry SearchEntry;
+        private StackLayout Search;
+        private StackLayout TitleView;
+        private SearchableContactsList listView;
+        private SfPullToRefresh pullToRefresh;
+        private SfRadialMenu radialMenu;
+
         /// <summary>
         /// Builds the whole page in code; Resources must be set before any GetStaticResource call
         /// below, or page-level styles would be missed.

@@ -11,6 +11,7 @@ namespace Belvevel.Ops.Views.Catalog
     {
         public AccountListPage()
         {
+            // Must run first so the named elements exist before any use.
             InitializeComponent();
         }
 

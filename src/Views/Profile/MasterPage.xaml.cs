@@ -56,5 +56,14 @@ namespace Belvevel.Ops.Views.Profile
             await App.LoginManager.LogoutUser();
             Application.Current.MainPage = new NavigationPage(new LoginPage());
         }
+
+        /// <summary>
+        /// Closes the drawer and opens the new-account form, as the account list's menu does.
+        /// </summary>
+        async void NewAccountItem_Clicked(object sender, EventArgs e)
+        {
+            NavigationDrawer?.ToggleDrawer();
+            await new ViewModels.Catalog.AccountListViewModel().CreateNewAccount();
+        }
     }
 }
