@@ -1,0 +1,174 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using Belvevel.Ops.AppLayout.Models;
+using Belvevel.Ops.AppLayout.Views;
+using Belvevel.Ops.Models;
+using Belvevel.Ops.Server;
+using Platform;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Belvevel.Ops.Tests
+{
+    [Collection("app")]
+    public class AccountsTests
+    {
+        readonly AppFixture _app;
+        public AccountsTests(AppFixture app) => _app = app;
+
+        static int Depth => Application.Current.MainPage.Navigation.NavigationStack.Count;
+
+        static string Account(string company, string key) =>
+            ServerHost.Records("accounts").Single(a => (string)a["CompanyName"] == company)[key]?.ToString();
+
+        TextScreen Accounts()
+        {
+            var screen = _app.SignIn();
+            screen.Do("tap Accounts");
+            return screen;
+        }
+
+        [Fact]
+        public void ListGroupsPagesSearchesAndSorts()
+        {
+            var screen = Accounts();
+            var text = screen.Render();
+            Assert.Contains("Baxter Law", text);
+            Assert.Contains("Beacon Legal", text);
+            Assert.Matches(@"\n\s+B\n(.*\n){1,8}\s+Baxter Law", text);
+            Assert.DoesNotContain("Ward & Lyle LLP", text);
+
+            Assert.Contains("Ward & Lyle LLP", screen.Do("tap Load more"));
+
+            text = screen.Do("tap Sorting");
+            Assert.Contains("Ward & Lyle LLP", text);
+            Assert.DoesNotContain("Baxter Law", text);
+
+            screen.Do("tap Search");
+            text = screen.Do("type Search here lake");
+            Assert.Contains("Lakeside Insurance", text);
+            Assert.DoesNotContain("Maple Mutual", text);
+            Assert.Contains("Lakeside Insurance", screen.Do("tap Refresh"));
+        }
+
+        [Fact]
+        public void EditingAnAccountAndOkSavesIt()
+        {
+            var screen = Accounts();
+            Assert.Contains("== Dana Hill ==", screen.Do("tap Maple Mutual"));
+            screen.Do("tap Contact Information");
+            screen.Do("type Phone number 416-555-0100");
+            Assert.Contains("416-555-0100", screen.Do("back"));
+            Assert.Contains("Disabled", screen.Do("tap Enabled"));
+            Assert.Contains("[toast]", screen.Do("tap OK"));
+            Assert.Equal(1, Depth);
+            Assert.Equal("416-555-0100", Account("Maple Mutual", "PhoneNumber"));
+            Assert.Equal("false", Account("Maple Mutual", "Enabled"));
+        }
+
+        [Fact]
+        public void BackWithChangesAsksFirst()
+        {
+            var screen = Accounts();
+            screen.Do("tap Maple Mutual");
+            screen.Do("tap Enabled");
+            Assert.Contains("[alert] " + Properties.Resources.DiscardChanges, screen.Do("back"));
+            screen.Do("cancel");
+            Assert.Equal(2, Depth);
+            screen.Do("back");
+            screen.Do("ok");
+            Assert.Equal(1, Depth);
+            Assert.Equal("true", Account("Maple Mutual", "Enabled"));
+        }
+
+        [Fact]
+        public void NewAccountIsCreatedAndListed()
+        {
+            var screen = Accounts();
+            screen.Do("tap Menu");
+            Assert.Contains("== New Account ==", screen.Do("tap \ue75c"));
+            screen.Do("type Company name Acme Widgets");
+            screen.Do("type Full name Ann Smith");
+            var text = screen.Do("tap OK");
+            Assert.Contains("Acme Widgets", text);
+            Assert.Matches(@"\n\s+A\n(.*\n){1,8}\s+Acme Widgets", text);
+            Assert.Equal("Ann Smith", Account("Acme Widgets", "FullName"));
+            Assert.Equal("true", Account("Acme Widgets", "Enabled"));
+        }
+
+        [Fact]
+        public void DrawerOpensTheNewAccountForm()
+        {
+            var screen = _app.SignIn();
+            Assert.Contains("== New Account ==", screen.Do("tap New Account"));
+            screen.Do("type Company name Zed Co");
+            screen.Do("tap OK");
+            Assert.Equal(1, Depth);
+            Assert.NotNull(Account("Zed Co", "Id"));
+        }
+
+        [Fact]
+        public void LoadMoreStopsAtTheTotalAndRefreshStartsOver()
+        {
+            var screen = Accounts();
+            screen.Do("tap Load more");
+            Assert.DoesNotContain("[loading]", screen.Do("tap Load more"));
+            var text = screen.Do("tap Refresh");
+            Assert.Contains("[loading]", text);
+            Assert.DoesNotContain("Ward & Lyle LLP", text);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, "Baxter Law"));
+        }
+
+        [Fact]
+        public void ServerErrorsAlertAndKeepThePage()
+        {
+            var screen = Accounts();
+            screen.Do("tap Maple Mutual");
+            // The accounts go from the server, so saving or opening one fails there.
+            var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), null,
+                new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
+            seed["Accounts"] = new JsonArray();
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, seed.ToJsonString());
+            ServerHost.Reload(path);
+            File.Delete(path);
+
+            Assert.Contains("[alert] " + Properties.Resources.Error, screen.Do("tap OK"));
+            screen.Do("ok");
+            Assert.Equal(2, Depth);
+
+            screen.Do("back");
+            screen.Do("ok");
+            Assert.Contains("[alert] " + Properties.Resources.Error, screen.Do("tap Baxter Law"));
+            screen.Do("ok");
+            Assert.Equal(1, Depth);
+        }
+
+        [Fact]
+        public void PickListHandsTheTappedAccountToTheCaller()
+        {
+            var screen = _app.SignIn();
+            object picked = null;
+            bool close = false;
+            Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template
+            {
+                Name = Properties.Resources.AccountPickListPageTitle,
+                PageName = "Views.Catalog.AccountListPage",
+                IsPickList = true,
+                ItemSelected = item => { picked = item; return Task.FromResult(close); }
+            }));
+            screen.Do("");
+            screen.Do("tap Beacon Legal");
+            Assert.Equal("Beacon Legal", (picked as AccountBase)?.CompanyName);
+            Assert.Equal(2, Depth);
+            close = true;
+            screen.Do("tap Baxter Law");
+            Assert.Equal("Baxter Law", ((AccountBase)picked).CompanyName);
+            Assert.Equal(1, Depth);
+        }
+    }
+}
