@@ -3,6 +3,17 @@ using Xamarin.Forms;
 #pragma warning disable CS0108
 namespace Belvevel.Ops.Views.Catalog {
     public partial class DocumentTemplateListPage : global::Xamarin.Forms.ContentPage, IPickList {
+        private global::Xamarin.Forms.ContentPage listPage;
+        private global::Belvevel.Ops.ViewModels.Catalog.DocumentTemplateListViewModel viewModel;
+        private global::Xamarin.Forms.StackLayout TitleView;
+        private global::Xamarin.Forms.StackLayout Title;
+        private global::Syncfusion.XForms.Buttons.SfButton SearchButton;
+        private global::Xamarin.Forms.StackLayout Search;
+        private global::Syncfusion.XForms.Buttons.SfButton BackToTitle;
+        private global::Belvevel.Ops.Controls.BorderlessEntry SearchEntry;
+        private global::Syncfusion.SfPullToRefresh.XForms.SfPullToRefresh pullToRefresh;
+        private global::Belvevel.Ops.Controls.SearchableListView listView;
+
         private void __InitComponentRuntime() {
             // The XAML must load before the name lookups. Until then the name scope is empty and
             // every field below would be null.
@@ -52,6 +63,64 @@ namespace Belvevel.Ops.Views.Catalog {
             layout.Children.Add(label);
             cell.View = layout;
             return cell;
+        }
+
+        /// <summary>
+        /// One template row: its round image, its name and, under the name, its description.
+        /// </summary>
+        private object LoadItemTemplate() {
+            var grid = new Grid {
+                Padding = new Thickness(16d, 12d),
+                ColumnSpacing = 16d,
+                RowSpacing = 2d
+            };
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+
+            var image = new global::FFImageLoading.Forms.CachedImage {
+                Aspect = Aspect.AspectFill,
+                VerticalOptions = LayoutOptions.Center,
+                WidthRequest = 40d,
+                HeightRequest = 40d,
+                LoadingPlaceholder = Device.RuntimePlatform == Device.UWP ? "Assets/Icon.png" : "Icon.png"
+            };
+            image.SetBinding(Image.SourceProperty, new Binding("ImageUrl"));
+            image.Transformations.Add(new global::FFImageLoading.Transformations.CircleTransformation());
+            Grid.SetRowSpan(image, 2);
+            grid.Children.Add(image);
+
+            var name = new Label {
+                FontFamily = FindStaticResource<string>("Montserrat-SemiBold"),
+                FontSize = 16d,
+                HorizontalOptions = LayoutOptions.Start,
+                LineBreakMode = LineBreakMode.TailTruncation,
+                LineHeight = Device.RuntimePlatform == Device.iOS ? -1d : 1.5d
+            };
+            name.SetBinding(Label.TextProperty, new Binding("Name"));
+            name.SetDynamicResource(Label.TextColorProperty, "Gray-900");
+            Grid.SetColumn(name, 1);
+            grid.Children.Add(name);
+
+            var description = new Label {
+                Style = FindStaticResource<Style>("LabelStyle"),
+                VerticalTextAlignment = TextAlignment.Start,
+                FontFamily = FindStaticResource<string>("Montserrat-Medium"),
+                HorizontalOptions = LayoutOptions.Start,
+                LineBreakMode = LineBreakMode.WordWrap,
+                VerticalOptions = LayoutOptions.Start
+            };
+            description.SetBinding(Label.TextProperty, new Binding("Description"));
+            description.SetDynamicResource(Label.TextColorProperty, "Gray-700");
+            Grid.SetRow(description, 1);
+            Grid.SetColumn(description, 1);
+            grid.Children.Add(description);
+
+            var layout = new StackLayout { Spacing = 0d };
+            layout.Children.Add(grid);
+            layout.Children.Add(new BoxView { Style = FindStaticResource<Style>("SeparatorStyle") });
+            return new ViewCell { View = layout };
         }
     }
 }

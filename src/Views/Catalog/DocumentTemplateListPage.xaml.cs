@@ -1,5 +1,4 @@
 using Belvevel.Ops.Behaviors.Navigation;
-using Belvevel.Ops.Common;
 using Belvevel.Ops.Controls;
 using Belvevel.Ops.ViewModels.Catalog;
 using System;

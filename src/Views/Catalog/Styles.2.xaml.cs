@@ -11,6 +11,7 @@ namespace Belvevel.Ops.Views.Catalog
     {
 		public Styles()
 		{
+			// Without this call the dictionary holds none of the XAML styles.
 			InitializeComponent();
 		}
 

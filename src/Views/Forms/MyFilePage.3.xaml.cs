@@ -37,9 +37,9 @@ namespace Belvevel.Ops.Views.Forms
         {
             return new DataTemplate(() =>
             {
-                var entry = new DecimalEntryTemplate();
+                var entry = new CurrencyEntryTemplate();
                 entry.SetBinding(TemplateBase.ParentBindingContextProperty, new Binding("BindingContext", source: myFilePage));
-                entry.SetBinding(DecimalEntryTemplate.IsReadOnlyProperty, "IsReadOnly");
+                entry.SetBinding(CurrencyEntryTemplate.IsReadOnlyProperty, "IsReadOnly");
                 return new ViewCell { View = entry };
             });
         }
