@@ -203,7 +203,7 @@ namespace Belvevel.Ops.ViewModels.Detail
                         }
                         dataDict = RequisitionDataDictionary.CreateDataDictionary(this._model.Requisition);
                     }
-                    var template = new Template() { Name = myFile.Name, PageName = "Views.Forms.MyFilePage", Model = new MyFileLoadData() { MyFile = myFile, DataDictionary = dataDict }, PageOkButtonPressedFunc = null };
+                    var template = new Template() { Name = myFile.Name, PageName = "Views.Forms.MyFilePage", Model = new MyFileLoadData() { MyFile = myFile, DataDictionary = dataDict, Client = this._model.Requisition.Client }, PageOkButtonPressedFunc = null };
                     await Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(template));
                 }
                 else
