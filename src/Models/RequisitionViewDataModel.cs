@@ -7,6 +7,6 @@ namespace Belvevel.Ops.Models
     {
         public Requisition Requisition { get; set; }
         public MyFile MyFile { get; set; }
-        public Views.Detail.RequisitionDetailPage View { get; set; }
+        public Xamarin.Forms.ContentPage View { get; set; }
     }
 }

@@ -323,7 +323,9 @@ namespace Platform
             if (EmbeddedPage?.Invoke(view) is Page embedded)
             {
                 // A renderer parents the hosted page to its view, so resources and styles flow down.
-                if (embedded.Parent == null) embedded.Parent = view;
+                // Forms then rejects a parent that is no page, after it has taken the parent's
+                // resources and context; that refusal would end this walk and lose the page's Appearing.
+                if (embedded.Parent == null) try { embedded.Parent = view; } catch (InvalidOperationException) { }
                 f.Embedded.Add((embedded, view));
                 WalkPage(f, embedded, depth);
                 return;

@@ -177,7 +177,8 @@ public static class ServerHost
         });
 
         // Requisitions
-        On(app, "POST", "requisitions", c => Search(Of("requisitions"), c.Obj, r => ReqOut(r, false)));
+        // ShowAll asks for every user's requisitions; without it only the caller's own come back.
+        On(app, "POST", "requisitions", c => Search(Of("requisitions").Where(r => Str(c.Obj, "ShowAll") == "true" || Same(Str(r, "CreatedById"), c.MeId)), c.Obj, r => ReqOut(r, false)));
         On(app, "POST", "requisitions/new", c =>
         {
             var r = Linked(c.Need);

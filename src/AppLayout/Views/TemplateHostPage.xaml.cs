@@ -26,7 +26,7 @@ namespace Belvevel.Ops.AppLayout.Views
 
             // Pages that take a model get it as their constructor argument; the lists take none.
             var type = typeof(App).GetTypeInfo().Assembly.GetType("Belvevel.Ops." + template.PageName);
-            var page = type.GetConstructor(new[] { typeof(object) }) != null
+            var page = type == null ? null : type.GetConstructor(new[] { typeof(object) }) != null
                 ? (Page)Activator.CreateInstance(type, template.Model)
                 : (Page)Activator.CreateInstance(type);
 

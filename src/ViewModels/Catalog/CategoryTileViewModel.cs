@@ -37,9 +37,23 @@ namespace Belvevel.Ops.ViewModels.Catalog
             }
         }
 
-        Task CategorySelected(Category category)
+        // The category's templates open in the suggestion list, where one starts a new requisition.
+        async Task CategorySelected(Category category)
         {
-            return Task.CompletedTask;
+            try
+            {
+                var templates = await BelvevelRestService.GetDocumentTemplates(new TemplateSearch { CategoryId = category.Id });
+                await Application.Current.MainPage.Navigation.PushAsync(new AppLayout.Views.TemplateHostPage(new AppLayout.Models.Template
+                {
+                    Name = category.Name,
+                    PageName = "Views.Navigation.SuggestionPage",
+                    Model = templates.Items
+                }));
+            }
+            catch (Exception ex)
+            {
+                await App.DisplayAlert(Resources.Error, ex.Message, Resources.OK);
+            }
         }
     }
 }

@@ -100,6 +100,7 @@ namespace Belvevel.Ops.ViewModels.Navigation
                             myFileX.SourceId = newReq.Id;
 
                             await DataService.BelvevelDataService.Instance.RestService.CreateMyFile(myFileX);
+                            Settings.RefreshParentView = true;
                             App.Toast(Resources.RequisitionSavedSuccessfully, 3000);
                             // true only after both saves succeed; any failure shows the message
                             // and returns false.

@@ -16,15 +16,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Belvevel.Ops.Views.Catalog
 {
-	[Preserve(AllMembers = true)]
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ArticleListPage : ContentPage
     {
-		public ArticleListPage()
-        {
-			InitializeComponent();
-        }
-
 		/// <summary>
 		/// Builds the page in code; named elements are registered in the name scope before
 		/// templates load, so those templates can resolve them.
@@ -69,7 +62,7 @@ namespace Belvevel.Ops.Views.Catalog
 			}.LoadDataTemplate;
 			resources.Add("footerTemplate", footerTemplate);
 			resources.Add("BoolToStringConverter", new BooleanToStringConverter());
-			resources.Add("VisibilityConverter", new VisibilityConverter());
+			resources.Add("VisibilityConverter", new Converters.VisibilityConverter());
 
 			SetDynamicResource(BackgroundColorProperty, "Gray-White");
 			NavigationPage.SetHasNavigationBar(this, false);

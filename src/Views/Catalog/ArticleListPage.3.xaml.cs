@@ -40,6 +40,18 @@ namespace Belvevel.Ops.Views.Catalog {
                 defaultValueCreator: null
             );
         
+        private global::Xamarin.Forms.ContentPage reqList;
+        
+        private global::Belvevel.Ops.ViewModels.Catalog.ArticleListViewModel viewModel;
+        
+        private global::Syncfusion.SfPullToRefresh.XForms.SfPullToRefresh pullToRefresh;
+        
+        private global::Belvevel.Ops.Controls.SearchableRequisitionList listView;
+        
+        private global::Belvevel.Ops.Views.ErrorandEmpty.NoTasksView NoTasks;
+        
+        private global::Syncfusion.SfRadialMenu.XForms.SfRadialMenu radialMenu;
+        
         /// <summary>
         /// The named lookups must follow LoadFromXaml, since the names exist only once the XAML is
         /// loaded.

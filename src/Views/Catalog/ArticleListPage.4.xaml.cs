@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace Belvevel.Ops.Views.Catalog {
 	public partial class ArticleListPage : ContentPage {
 		
-		private sealed partial class bh {
+		private sealed partial class GroupHeaderTemplateLoader {
 			
 			internal object LoadDataTemplate() {
 				Label fc = new Label();
@@ -52,13 +52,49 @@ namespace Belvevel.Ops.Views.Catalog {
 			}
 		}
 		
-		private sealed partial class bi {
+		private sealed partial class GroupHeaderTemplateLoader {
 			
 			internal object[] parentValues;
 			
 			internal ArticleListPage root;
 			
-			public bi() {
+			public GroupHeaderTemplateLoader() {
+			}
+		}
+		
+		/// <summary>
+		/// A requisition row: the tap inside the template reaches the page's view model.
+		/// </summary>
+		private sealed class ItemTemplateLoader {
+			
+			internal object[] parentValues;
+			
+			internal ArticleListPage root;
+			
+			internal object LoadDataTemplate() {
+				return new ViewCell { View = new Templates.ArticleListTemplate { ParentBindingContext = root.viewModel } };
+			}
+		}
+		
+		private sealed class RightSwipeTemplateLoader {
+			
+			internal object[] parentValues;
+			
+			internal ArticleListPage root;
+			
+			internal object LoadDataTemplate() {
+				return root.LoadDataTemplate();
+			}
+		}
+		
+		private sealed class FooterTemplateLoader {
+			
+			internal object[] parentValues;
+			
+			internal ArticleListPage root;
+			
+			internal object LoadDataTemplate() {
+				return root.CreateNewItemTemplate().CreateContent();
 			}
 		}
 	}

@@ -10,14 +10,15 @@ namespace Belvevel.Ops.Views.Catalog
         /// </summary>
         object LoadDataTemplate()
         {
-            // The resource lookups here read the value once and throw if the key is absent. They
-            // do not follow later resource changes.
+            // The resource lookups here read the value once and do not follow later resource
+            // changes. The styles sit in the page's merged Styles.xaml, which the dictionary's
+            // indexer does not search; the application lookups throw if the key is absent.
             var voiceCallButton = new Syncfusion.XForms.Buttons.SfButton
             {
-                Style = (Xamarin.Forms.Style)Resources["SwipeTemplateBorderStyle"],
+                Style = FindResourceStyle("SwipeTemplateBorderStyle"),
                 Content = new Xamarin.Forms.Label
                 {
-                    Style = (Xamarin.Forms.Style)Resources["SwipeTemplateButtonStyle"],
+                    Style = FindResourceStyle("SwipeTemplateButtonStyle"),
                     Text = (string)Xamarin.Forms.Application.Current.Resources["PhoneFill"]
                 }
             };
@@ -30,10 +31,10 @@ namespace Belvevel.Ops.Views.Catalog
 
             var videoCallButton = new Syncfusion.XForms.Buttons.SfButton
             {
-                Style = (Xamarin.Forms.Style)Resources["SwipeTemplateBorderStyle"],
+                Style = FindResourceStyle("SwipeTemplateBorderStyle"),
                 Content = new Xamarin.Forms.Label
                 {
-                    Style = (Xamarin.Forms.Style)Resources["SwipeTemplateButtonStyle"],
+                    Style = FindResourceStyle("SwipeTemplateButtonStyle"),
                     Text = (string)Xamarin.Forms.Application.Current.Resources["Video"]
                 }
             };
@@ -45,10 +46,10 @@ namespace Belvevel.Ops.Views.Catalog
 
             var settingsButton = new Syncfusion.XForms.Buttons.SfButton
             {
-                Style = (Xamarin.Forms.Style)Resources["SwipeTemplateBorderStyle"],
+                Style = FindResourceStyle("SwipeTemplateBorderStyle"),
                 Content = new Xamarin.Forms.Label
                 {
-                    Style = (Xamarin.Forms.Style)Resources["SwipeTemplateButtonStyle"],
+                    Style = FindResourceStyle("SwipeTemplateButtonStyle"),
                     Text = (string)Xamarin.Forms.Application.Current.Resources["Settings"]
                 }
             };
@@ -71,7 +72,7 @@ namespace Belvevel.Ops.Views.Catalog
                         {
                             // The gradient is added before the button grid in the same cell, so it
                             // draws underneath the buttons and fills the whole strip.
-                            Style = (Style)Resources["GradientViewStyle"]
+                            Style = FindResourceStyle("GradientViewStyle")
                         },
 
                         new Grid

@@ -50,8 +50,9 @@ namespace Belvevel.Ops.Views.Catalog
         protected override void OnAppearing()
         {
             // If RequisitionItems is null, the lifted comparison is false, so the first batch
-            // loads only for an existing empty collection.
-            if (this.viewModel.RequisitionItems?.Count <= 0)
+            // loads only for an existing empty collection, or again after a save elsewhere set
+            // RefreshParentView.
+            if (this.viewModel.RequisitionItems?.Count <= 0 || Belvevel.Ops.Settings.RefreshParentView)
             {
                 // Reset before loading so the command starts again from the first batch instead of
                 // appending to stale items.
