@@ -24,7 +24,8 @@ namespace Belvevel.Ops.AppLayout.Views
             Title = titleView.Title = template.Name;
             okButton.IsVisible = template.PageOkButtonPressedFunc != null;
 
-            // Pages that take a model get it as their constructor argument; the lists take none.
+            // Pages that take a model get it as their constructor argument; the lists take none. A
+            // name no built page answers to leaves the host empty, with its back and OK buttons.
             var type = typeof(App).GetTypeInfo().Assembly.GetType("Belvevel.Ops." + template.PageName);
             var page = type == null ? null : type.GetConstructor(new[] { typeof(object) }) != null
                 ? (Page)Activator.CreateInstance(type, template.Model)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
+using Belvevel.Ops.AppLayout.Models;
+using Belvevel.Ops.AppLayout.Views;
 using Belvevel.Ops.Models;
 using Belvevel.Ops.Properties;
 using Xamarin.Forms;
@@ -43,7 +45,7 @@ namespace Belvevel.Ops.ViewModels.Catalog
             try
             {
                 var templates = await BelvevelRestService.GetDocumentTemplates(new TemplateSearch { CategoryId = category.Id });
-                await Application.Current.MainPage.Navigation.PushAsync(new AppLayout.Views.TemplateHostPage(new AppLayout.Models.Template
+                await Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template
                 {
                     Name = category.Name,
                     PageName = "Views.Navigation.SuggestionPage",
