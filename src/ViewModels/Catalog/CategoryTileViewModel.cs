@@ -1,6 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
+using Belvevel.Ops.AppLayout.Models;
+using Belvevel.Ops.AppLayout.Views;
 using Belvevel.Ops.Models;
 using Belvevel.Ops.Properties;
 using Xamarin.Forms;
@@ -37,9 +39,23 @@ namespace Belvevel.Ops.ViewModels.Catalog
             }
         }
 
-        Task CategorySelected(Category category)
+        // The category's templates open in the suggestion list, where one starts a new requisition.
+        async Task CategorySelected(Category category)
         {
-            return Task.CompletedTask;
+            try
+            {
+                var templates = await BelvevelRestService.GetDocumentTemplates(new TemplateSearch { CategoryId = category.Id });
+                await Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template
+                {
+                    Name = category.Name,
+                    PageName = "Views.Navigation.SuggestionPage",
+                    Model = templates.Items
+                }));
+            }
+            catch (Exception ex)
+            {
+                await App.DisplayAlert(Resources.Error, ex.Message, Resources.OK);
+            }
         }
     }
 }
