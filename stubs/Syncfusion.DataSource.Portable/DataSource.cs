@@ -23,6 +23,7 @@ namespace Syncfusion.DataSource
     {
         public string PropertyName { get; set; }
         public Func<object, object> KeySelector { get; set; }
+        public IComparer<GroupResult> Comparer { get; set; }
     }
 
     public class GroupResult
@@ -48,7 +49,7 @@ namespace Syncfusion.DataSource
 
         internal event Action Changed;
 
-        // The items to show: filtered, sorted (stable), and grouped by the first descriptor (groups by key, ascending); null when not grouped.
+        // The items to show: filtered, sorted (stable), and grouped by the first descriptor (groups by key, ascending, or by the descriptor's Comparer); null when not grouped.
         internal List<object> Arrange(IEnumerable source, out List<GroupResult> groups)
         {
             IEnumerable<object> items = (source ?? new object[0]).Cast<object>();
@@ -73,7 +74,7 @@ namespace Syncfusion.DataSource
                 if (r == null) groups.Add(r = new GroupResult { Key = k });
                 r.Items.Add(i);
             }
-            groups = groups.OrderBy(x => x.Key, Cmp).ToList();
+            groups = (g.Comparer != null ? groups.OrderBy(x => x, g.Comparer) : groups.OrderBy(x => x.Key, Cmp)).ToList();
             return list;
         }
 

@@ -11,7 +11,6 @@ using Belvevel.Ops.AppLayout.Views;
 using Belvevel.Ops.Models;
 using Belvevel.Ops.Properties;
 using Belvevel.Ops.Views.Catalog;
-using SignaturePad.Forms;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -346,7 +345,7 @@ namespace Belvevel.Ops.ViewModels.Catalog
             {
                 // A parameter that is not ItemTappedEventArgs throws here. The general catch below
                 // turns that into an error alert.
-                var itemTapped = (ItemTappedEventArgs)obj;
+                var itemTapped = (Syncfusion.ListView.XForms.ItemTappedEventArgs)obj;
                 ClientSearchResult item = itemTapped.ItemData as ClientSearchResult;
 
                 // Taps on anything other than a ClientSearchResult do nothing.

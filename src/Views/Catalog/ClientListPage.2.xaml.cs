@@ -3,12 +3,11 @@ using Belvevel.Ops.Behaviors.Navigation;
 using Belvevel.Ops.Controls;
 using Belvevel.Ops.Converters;
 using Belvevel.Ops.ViewModels.Catalog;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;
 using Syncfusion.XForms.Border;
 using Syncfusion.XForms.Buttons;
+using Syncfusion.XForms.Graphics;
 using System;
 using System.Reflection;
 using Syncfusion.SfRadialMenu.XForms;
@@ -185,8 +184,8 @@ namespace Belvevel.Ops.Views.Catalog
                 SelectionBackgroundColor = Color.Transparent,
                 LoadMoreOption = LoadMoreOption.AutoOnScroll,
                 RightSwipeTemplate = new DataTemplate(LoadRightSwipeTemplate),
-                GroupHeaderTemplate = new DataTemplate(LoadGroupHeaderTemplate),
-                ItemTemplate = new DataTemplate(LoadItemTemplate)
+                GroupHeaderTemplate = CreateGroupHeaderTemplate(),
+                ItemTemplate = new DataTemplate(CreateClientCell)
             };
             listView.SetBinding(SfListView.ItemsSourceProperty, "ClientItems");
             listView.SetBinding(SfListView.TapCommandProperty, "ItemSelectedCommand");
@@ -267,6 +266,69 @@ namespace Belvevel.Ops.Views.Catalog
                 },
                 Children = { TitleView, pullToRefresh, radialMenu }
             };
+        }
+
+        /// <summary>
+        /// The swipe view of a row: Delete passes the row's client to DeleteItemCommand, Settings
+        /// runs ShowSettingsCommand; both commands are the list's view model's.
+        /// </summary>
+        private object LoadRightSwipeTemplate()
+        {
+            var deleteButton = new SfButton
+            {
+                Style = (Style)GetStaticResource("SwipeTemplateBorderStyle"),
+                Content = new Label
+                {
+                    Text = (string)GetStaticResource("Delete"),
+                    Style = (Style)GetStaticResource("SwipeTemplateButtonStyle")
+                }
+            };
+            Grid.SetColumn(deleteButton, 1);
+            deleteButton.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.DeleteItemCommand", source: listView));
+            deleteButton.SetBinding(SfButton.CommandParameterProperty, ".");
+
+            var settingsButton = new SfButton
+            {
+                Style = (Style)GetStaticResource("SwipeTemplateBorderStyle"),
+                Content = new Label
+                {
+                    Text = (string)GetStaticResource("Settings"),
+                    Style = (Style)GetStaticResource("SwipeTemplateButtonStyle")
+                }
+            };
+            Grid.SetColumn(settingsButton, 2);
+            settingsButton.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.ShowSettingsCommand", source: listView));
+
+            var border = new SfBorder
+            {
+                Margin = new Thickness(0, 8),
+                BorderWidth = 0,
+                CornerRadius = new Thickness(30, 0, 0, 30),
+                BorderColor = (Color)GetStaticResource("Transparent"),
+                Content = new Grid
+                {
+                    Children =
+                    {
+                        new SfGradientView { Style = (Style)GetStaticResource("GradientViewStyle") },
+                        new Grid
+                        {
+                            ColumnSpacing = 14,
+                            Padding = new Thickness(15, 0),
+                            VerticalOptions = LayoutOptions.Center,
+                            ColumnDefinitions =
+                            {
+                                new ColumnDefinition { Width = GridLength.Auto },
+                                new ColumnDefinition { Width = GridLength.Auto },
+                                new ColumnDefinition { Width = GridLength.Auto }
+                            },
+                            RowDefinitions = { new RowDefinition { Height = GridLength.Auto } },
+                            Children = { deleteButton, settingsButton }
+                        }
+                    }
+                }
+            };
+            border.SetDynamicResource(BackgroundColorProperty, "PrimaryColor");
+            return border;
         }
 
         /// <summary>

@@ -1,12 +1,8 @@
-using Belvevel.Ops.Common.Extensions;
-using Belvevel.Ops.Common.Interfaces;
 using Belvevel.Ops.Controls;
-using Belvevel.Ops.DataServices;
 using Belvevel.Ops.Models;
 using Belvevel.Ops.ViewModels.Catalog;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.ComboBox;
-using Syncfusion.XForms.ListView;
 using System.CodeDom.Compiler;
 using System.Runtime.CompilerServices;
 
@@ -16,7 +12,6 @@ using Xamarin.Forms.Xaml;
 namespace Belvevel.Ops.Views.Catalog
 {
     [XamlFilePath("Views\\Catalog\\ClientListPage.xaml")]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ClientListPage : ContentPage, IPickList
     {
         [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]

@@ -1,4 +1,3 @@
-using Belvevel.Ops.Utility;
 using Belvevel.Ops.ViewModels.Catalog;
 using Syncfusion.SfRadialMenu.XForms;
 using System;
