@@ -168,8 +168,26 @@ namespace Belvevel.Ops.ViewModels.Catalog
         public Command ProfileImageCommand { get; set; }
         public async Task DeleteClient(object obj = null)
         {
+            // The swipe buttons pass the row's ClientSearchResult. The client is deleted on the
+            // server, then the list reloads from the first page without it.
+            App.ShowLoading("", true);
 
+            try
+            {
+                await BelvevelRestService.DeleteClient(((ClientSearchResult)obj).Id);
+                ResetItems();
+                await LoadMoreClientItems();
+            }
+            catch (Exception ex)
+            {
 
+                await App.DisplayAlert(Belvevel.Ops.Properties.Resources.Error, ex.Message, Belvevel.Ops.Properties.Resources.OK);
+            }
+            finally
+            {
+
+                App.HideLoading();
+            }
         }
 
         public async Task LoadMoreClientItems(object obj = null)

@@ -1,11 +1,25 @@
 namespace Belvevel.Ops.Views.Profile
 {
+    using Belvevel.Ops.ViewModels.Profile;
     using FFImageLoading.Forms;
     using FFImageLoading.Transformations;
     using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
 
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ChatProfilePage : ContentPage
     {
+        /// <summary>
+        /// The client page: model is the Client to edit. Its files are listed with the row
+        /// LoadDataTemplate builds.
+        /// </summary>
+        public ChatProfilePage(object model)
+        {
+            InitializeComponent();
+            filesList.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            BindingContext = new ClientViewModel(model);
+        }
+
         /// <summary>
         /// Builds one list entry's view tree; returned as object so it can serve as a DataTemplate
         /// factory. Each call yields a fresh layout, so entries never share controls.

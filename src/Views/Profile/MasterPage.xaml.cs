@@ -65,5 +65,14 @@ namespace Belvevel.Ops.Views.Profile
             NavigationDrawer?.ToggleDrawer();
             await new ViewModels.Catalog.AccountListViewModel().CreateNewAccount();
         }
+
+        /// <summary>
+        /// Closes the drawer and opens the new-client page, as the client list's radial menu does.
+        /// </summary>
+        async void NewClientItem_Clicked(object sender, EventArgs e)
+        {
+            NavigationDrawer?.ToggleDrawer();
+            await new ViewModels.Catalog.ClientListViewModel().CreateNewClient();
+        }
     }
 }
