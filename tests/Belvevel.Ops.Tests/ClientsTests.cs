@@ -86,6 +86,14 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
+        public void EditorListsTheClientsFilesAndOpensOne()
+        {
+            var screen = OpenClients();
+            Assert.Contains("Medical Records Request", screen.Do("tap Amelie Dubois"));
+            Assert.Contains("== Medical Records Request ==", screen.Do("tap image template_t2.png"));
+        }
+
+        [Fact]
         public void NewClientFromDrawerOrMenuIsCreatedAndListed()
         {
             // The drawer is open after sign-in; leaving its new client page saves nothing.
