@@ -11,7 +11,6 @@ using Belvevel.Ops.AppLayout.Views;
 using Belvevel.Ops.Models;
 using Belvevel.Ops.Properties;
 using Belvevel.Ops.Views.Catalog;
-using SignaturePad.Forms;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -169,8 +168,26 @@ namespace Belvevel.Ops.ViewModels.Catalog
         public Command ProfileImageCommand { get; set; }
         public async Task DeleteClient(object obj = null)
         {
+            // The swipe buttons pass the row's ClientSearchResult. The client is deleted on the
+            // server, then the list reloads from the first page without it.
+            App.ShowLoading("", true);
 
+            try
+            {
+                await BelvevelRestService.DeleteClient(((ClientSearchResult)obj).Id);
+                ResetItems();
+                await LoadMoreClientItems();
+            }
+            catch (Exception ex)
+            {
 
+                await App.DisplayAlert(Belvevel.Ops.Properties.Resources.Error, ex.Message, Belvevel.Ops.Properties.Resources.OK);
+            }
+            finally
+            {
+
+                App.HideLoading();
+            }
         }
 
         public async Task LoadMoreClientItems(object obj = null)
@@ -346,7 +363,7 @@ namespace Belvevel.Ops.ViewModels.Catalog
             {
                 // A parameter that is not ItemTappedEventArgs throws here. The general catch below
                 // turns that into an error alert.
-                var itemTapped = (ItemTappedEventArgs)obj;
+                var itemTapped = (Syncfusion.ListView.XForms.ItemTappedEventArgs)obj;
                 ClientSearchResult item = itemTapped.ItemData as ClientSearchResult;
 
                 // Taps on anything other than a ClientSearchResult do nothing.
