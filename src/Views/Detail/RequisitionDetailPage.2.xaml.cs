@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Belvevel.Ops.Views.Detail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequisitionDetailPage : ContentPage
     {
         private object LoadDataTemplate()

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Resources;
-using SignaturePad.Forms;
 using Cyrelin.ExpenseTrack.Models.Expense;
-using Belvevel.Ops.App;
+using static Belvevel.Ops.App;
 using Belvevel.Ops.Models;
 using Belvevel.Ops.Properties;
-using Belvevel.Ops.Utilities;
 using Belvevel.Ops.ViewModels;
 using Xamarin.Forms;
-using Belvevel.Ops.Pages;
 
 namespace Cyrelin.ExpenseTrack.ViewModels.Dashboard
 {
