@@ -5,6 +5,8 @@ using Belvevel.Ops.AppLayout.Controls;
 using Belvevel.Ops.Interfaces;
 using Platform;
 using SignIn;
+using Stripe;
+using Stripe.StandIn;
 using Xamarin.Forms;
 
 namespace Belvevel.Ops.Host
@@ -20,6 +22,7 @@ namespace Belvevel.Ops.Host
             TextPlatform.Init(runtimePlatform);
             DependencyService.Register<IAuthenticator, SocialAccountSignIn>();
             DependencyService.Register<IAppleSignInService, SocialAccountSignIn>();
+            StripeConfiguration.StripeClient = new StripeStandIn();
             Settings.WebApiBaseUrl = webApiBaseUrl.EndsWith("/") ? webApiBaseUrl : webApiBaseUrl + "/";
             TextScreen.EmbeddedPage = view => (view as TemplateHostView)?.Template;
             return new TextScreen(() => new App());
