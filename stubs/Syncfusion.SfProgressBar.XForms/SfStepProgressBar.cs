@@ -4,8 +4,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.ProgressBar
 {
-    // Finished is the same step state as Completed.
-    public enum StepStatus { NotStarted, InProgress, Completed, Finished = Completed }
+    public enum StepStatus { NotStarted, InProgress, Completed }
     public enum TitleAlignment { Start, Center, End }
     public enum MarkerShapeType { Circle, Square }
     public enum MarkerContentType { None, Dot }

@@ -276,24 +276,27 @@ namespace Belvevel.Ops.ViewModels.Detail
                     break;
                 case RequisitionStatus.Submitted:
                     // First() throws when no step has this title. This relies on
-                    // LoadRequisitionStatusTrackings having built all four steps. Only the step
-                    // for the current status is rewritten here.
+                    // LoadRequisitionStatusTrackings having built all four steps. The step for
+                    // the current status is rewritten here, and the step before it is marked done.
                     var item1 = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Submitted.ToString()).First();
                     item1.TitleStatus = Resources.RequisitionSubmitted;
                     item1.Date = _model.Requisition.SubmittedDate == null ? String.Empty : _model.Requisition.SubmittedDate.Value.ToShortDateString();
                     item1.StepStatus = StepStatus.InProgress;
+                    RequisitionStatusTrackings.First(cs => cs.Title == RequisitionStatus.Draft.ToString()).StepStatus = StepStatus.Completed;
                     break;
                 case RequisitionStatus.Processing:
                     var item2 = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Processing.ToString()).First();
                     item2.TitleStatus = Resources.RequisitionProcessed;
                     item2.Date = _model.Requisition.ProcessedDate == null ? String.Empty : _model.Requisition.ProcessedDate.Value.ToShortDateString();
                     item2.StepStatus = StepStatus.InProgress;
+                    RequisitionStatusTrackings.First(cs => cs.Title == RequisitionStatus.Submitted.ToString()).StepStatus = StepStatus.Completed;
                     break;
                 case RequisitionStatus.Completed:
                     var item3 = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Completed.ToString()).First();
                     item3.TitleStatus = Resources.RequisitionCompleted;
                     item3.Date = _model.Requisition.CompletedDate == null ? String.Empty : _model.Requisition.CompletedDate.Value.ToShortDateString();
-                    item3.StepStatus = StepStatus.Finished;
+                    item3.StepStatus = StepStatus.Completed;
+                    RequisitionStatusTrackings.First(cs => cs.Title == RequisitionStatus.Processing.ToString()).StepStatus = StepStatus.Completed;
                     break;
                 default:
                     break;
@@ -311,7 +314,7 @@ namespace Belvevel.Ops.ViewModels.Detail
                 Title = RequisitionStatus.Draft.ToString(),
                 TitleStatus = Resources.RequisitionDraftCreated,
                 Date = _model.Requisition.CreatedDate.ToShortDateString(),
-                StepStatus = (requisitionStatus == RequisitionStatus.Draft) ? StepStatus.InProgress : StepStatus.Finished,
+                StepStatus = (requisitionStatus == RequisitionStatus.Draft) ? StepStatus.InProgress : StepStatus.Completed,
                 OrderStatus = _model.Requisition.CreatedBy.UserName
             });
             // The comparisons rely on the enum order Draft < Submitted < Processing < Completed.
@@ -322,21 +325,21 @@ namespace Belvevel.Ops.ViewModels.Detail
                 Title = RequisitionStatus.Submitted.ToString(),
                 TitleStatus = requisitionStatus >= RequisitionStatus.Submitted ? Resources.RequisitionSubmitted : string.Empty,
                 Date = (requisitionStatus < RequisitionStatus.Submitted || !_model.Requisition.SubmittedDate.HasValue) ? string.Empty : _model.Requisition.SubmittedDate.Value.ToShortDateString(),
-                StepStatus = requisitionStatus >= RequisitionStatus.Processing ? StepStatus.Finished : requisitionStatus == RequisitionStatus.Submitted ? StepStatus.InProgress : StepStatus.NotStarted
+                StepStatus = requisitionStatus >= RequisitionStatus.Processing ? StepStatus.Completed : requisitionStatus == RequisitionStatus.Submitted ? StepStatus.InProgress : StepStatus.NotStarted
             });
             allRequisitionStatusTracking.Add(new StatusTrackingModel()
             {
                 Title = RequisitionStatus.Processing.ToString(),
                 TitleStatus = requisitionStatus >= RequisitionStatus.Processing ? Resources.RequisitionProcessed : string.Empty,
                 Date = (requisitionStatus < RequisitionStatus.Processing || !_model.Requisition.ProcessedDate.HasValue) ? string.Empty : _model.Requisition.ProcessedDate.Value.ToShortDateString(),
-                StepStatus = requisitionStatus >= RequisitionStatus.Completed ? StepStatus.Finished : requisitionStatus == RequisitionStatus.Processing ? StepStatus.InProgress : StepStatus.NotStarted
+                StepStatus = requisitionStatus >= RequisitionStatus.Completed ? StepStatus.Completed : requisitionStatus == RequisitionStatus.Processing ? StepStatus.InProgress : StepStatus.NotStarted
             });
             allRequisitionStatusTracking.Add(new StatusTrackingModel()
             {
                 Title = RequisitionStatus.Completed.ToString(),
                 TitleStatus = requisitionStatus == RequisitionStatus.Completed ? Resources.RequisitionCompleted : string.Empty,
                 Date = (requisitionStatus != RequisitionStatus.Completed || !_model.Requisition.CompletedDate.HasValue) ? string.Empty : _model.Requisition.CompletedDate.Value.ToShortDateString(),
-                StepStatus = requisitionStatus == RequisitionStatus.Completed ? StepStatus.Finished : StepStatus.NotStarted
+                StepStatus = requisitionStatus == RequisitionStatus.Completed ? StepStatus.Completed : StepStatus.NotStarted
             });
 
             // The setter has no equality check, so listeners get two change notifications, the
@@ -747,9 +750,11 @@ namespace Belvevel.Ops.ViewModels.Detail
                     default:
                         break;
                 }
-                // IsReadOnly depends on the status, so it is re-raised after a change. The files,
-                // the menu and the status steps are then rebuilt from the new status.
+                // IsReadOnly depends on the status, so it is re-raised after a change, as is the
+                // requisition whose status the page shows. The files, the menu and the status
+                // steps are then rebuilt from the new status.
                 OnPropertyChanged("IsReadOnly");
+                OnPropertyChanged("RequisitionItem");
                 await ReloadMyFiles();
                 ReloadRadialMenuItems();
                 ReloadRequisitionStatusTrackings();

@@ -1,11 +1,9 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Belvevel.Ops.Models;
-using Belvevel.Ops.Services.User;
 using Belvevel.Ops.ViewModels.Detail;
 using Syncfusion.SfRadialMenu.XForms;
 using Syncfusion.ListView.XForms;
-using Belvevel.Ops.Shared;
 
 namespace Belvevel.Ops.Views.Detail
 {
@@ -17,6 +15,9 @@ namespace Belvevel.Ops.Views.Detail
 		public RequisitionDetailPage(object model)
 		{
 			InitializeComponent();
+            // The payment history's rows and their refund swipe view are built in code.
+            paymentList.ItemTemplate = new DataTemplate(LoadRequisitionTemplate);
+            paymentList.RightSwipeTemplate = new DataTemplate(LoadDataTemplate);
 
             // Only a RequisitionViewDataModel gets a reference back to this page; other model
             // types pass to the view model unchanged.
