@@ -1,6 +1,7 @@
 // Stand-in for Syncfusion's SfRadialMenu (not served here): a "Menu" button that opens the menu, whose items then show as buttons.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
@@ -108,7 +109,7 @@ namespace Syncfusion.SfRadialMenu.XForms
             if (!IsOpen) return;
             foreach (var item in items.ToList())
             {
-                var text = string.IsNullOrEmpty(item.Text) ? item.FontIconText : item.Text;
+                var text = string.IsNullOrEmpty(item.Text) ? IconName(item.FontIconText) : item.Text;
                 if (string.IsNullOrEmpty(text)) continue;
                 var b = new Button { Text = text };
                 b.Clicked += (s, e) =>
@@ -118,6 +119,13 @@ namespace Syncfusion.SfRadialMenu.XForms
                 };
                 stack.Children.Add(b);
             }
+        }
+
+        // An icon glyph cannot be read as text, so it shows as the app resource key that holds it (e.g. "Next").
+        static string IconName(string glyph)
+        {
+            IEnumerable<ResourceDictionary> All(ResourceDictionary d) => d == null ? new ResourceDictionary[0] : d.MergedDictionaries.SelectMany(All).Prepend(d);
+            return All(Application.Current?.Resources).SelectMany(d => d).FirstOrDefault(p => glyph != null && Equals(p.Value, glyph)).Key ?? glyph;
         }
     }
 }
