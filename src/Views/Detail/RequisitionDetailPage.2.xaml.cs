@@ -15,8 +15,8 @@ namespace Belvevel.Ops.Views.Detail
                 Style = (Style)FindTemplateResource("SwipeTemplateBorderStyle"),
                 Content = new Label { Text = (string)FindTemplateResource("Back"), Style = (Style)FindTemplateResource("SwipeTemplateButtonStyle") },
             };
-            // The button's visibility follows the entry's IsRead value through the converter, so
-            // unread entries show an empty swipe row.
+            // The converter inverts the entry's IsRead value, so only an unread entry (the newest
+            // charge, the one that can be refunded) shows the button; the others show an empty row.
             swipeButton.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "IsRead", Converter = (IValueConverter)FindTemplateResource("VisibilityConverter") });
             // The button sits in the middle column of the three Auto columns. The outer two stay
             // empty.
