@@ -1,0 +1,184 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Belvevel.Ops.AppLayout.Models;
+using Belvevel.Ops.AppLayout.Views;
+using Belvevel.Ops.Models;
+using Belvevel.Ops.Server;
+using Belvevel.Ops.Services;
+using Platform;
+using Stripe.StandIn;
+using Xamarin.Forms;
+using Xunit;
+using static Belvevel.Ops.Properties.Resources;
+
+namespace Belvevel.Ops.Tests
+{
+    [Collection("app")]
+    public class RequisitionDetailTests
+    {
+        readonly AppFixture _app;
+        public RequisitionDetailTests(AppFixture app) => _app = app;
+
+        static Page Top => Application.Current.MainPage.Navigation.NavigationStack.Last();
+        static string Steps(string text) => string.Join(",", Regex.Matches(text, @"\[(done|in progress|not started)\]").Select(m => m.Groups[1].Value));
+        static string Record(string id, string key) => ServerHost.Records("requisitions").First(r => (string)r["Id"] == id)[key]?.ToString();
+        static string Glyph(string key) => (string)Application.Current.Resources[key];
+        // The numbers of the items shown with this text, last first (tapping one shifts only those after it).
+        static string[] Items(string text, string name) => Regex.Matches(text, @"\[(\d+)\] " + Regex.Escape(name)).Select(m => m.Groups[1].Value).Reverse().ToArray();
+
+        // Signs in and opens the seeded requisition as the requisition lists (issue 8) would.
+        TextScreen Open(string id, string email = "admin@belvevel.test", string password = "admin123")
+        {
+            var screen = _app.SignIn(email, password);
+            var req = BelvevelRestService.Instance.GetRequisition(id).GetAwaiter().GetResult();
+            var template = new Template { Name = req.Number, PageName = "Views.Detail.RequisitionDetailPage", Model = new RequisitionViewDataModel { Requisition = req } };
+            Device.BeginInvokeOnMainThread(() => Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(template)));
+            screen.Do("");
+            return screen;
+        }
+
+        [Fact]
+        public void OpeningShowsNumberPartiesPricesStepsFilesAndPayments()
+        {
+            var text = Open("r4").Render();
+            foreach (var shown in new[] { "RQ-1004", "Mei Chen", "Ward & Lyle LLP", "Helen Ward", "Price: 60.00", "Processing fee: 10.00", "Police Report Request", "Refund status: succeeded", "Credit status: succeeded" })
+                Assert.Contains(shown, text);
+            Assert.Equal("done,done,in progress,not started", Steps(text));
+            Assert.True(text.IndexOf("Refund status") < text.IndexOf("Credit status"));   // newest first
+        }
+
+        [Fact]
+        public void ClientAndAccountRowsOpenPickListsAndTheirPagesAndSaveSaves()
+        {
+            var screen = Open("r1");
+            foreach (var (tap, page, title) in new[] { ("Client", "Catalog.ClientListPage", ClientSelect), ("Assigned Contact", "Catalog.AccountListPage", AccountPickListPageTitle),
+                ("Open Client", "Profile.ChatProfilePage", "Nora Abbott"), ("Open Account", "Profile.AccountProfilePage", "Dana Hill") })
+            {
+                var text = screen.Do("tap " + tap);
+                if (typeof(App).Assembly.GetType("Belvevel.Ops.Views." + page) == null)
+                    Assert.Contains("TemplateHostPage..ctor", text);   // that page joins the build with issue 6 or 7
+                else
+                {
+                    Assert.Equal(title, Assert.IsType<TemplateHostPage>(Top).Title);
+                    screen.Do("back");
+                    screen.Do("ok");
+                }
+            }
+            Assert.Contains(RequisitionSavedSuccessfully, screen.Do("tap Save"));
+        }
+
+        [Fact]
+        public void ReadOnlyRequisitionKeepsItsClient()
+        {
+            // A Submitted requisition is closed to its creator unless an admin.
+            var screen = Open("r2", "staff@belvevel.test", "staff123");
+            var depth = Application.Current.MainPage.Navigation.NavigationStack.Count;
+            Assert.DoesNotContain("[error]", screen.Do("tap Client"));
+            Assert.Equal(depth, Application.Current.MainPage.Navigation.NavigationStack.Count);
+        }
+
+        [Fact]
+        public void SummaryAndCustomFieldEditsShowOnTheRequisitionAndAreSaved()
+        {
+            var screen = Open("r1");
+            var summary = screen.Do("tap Price Summary");
+            Assert.Contains("Requisition Price: 150", summary);
+            screen.Do("type Price 200");
+            Assert.Contains("Price: 200.00", screen.Do("back"));
+
+            Assert.Contains("Collision on Highway 401", screen.Do("tap Custom Fields"));
+            screen.Do("type Incident description Hit by a bus");
+            Assert.Contains(ChangesApplied, screen.Do("tap Apply"));
+            Assert.Contains("Hit by a bus", screen.Do("tap Custom Fields"));
+            screen.Do("back");
+
+            screen.Do("tap Save");
+            Assert.Equal(200m, decimal.Parse(Record("r1", "Price")));
+            Assert.Contains("Hit by a bus", Record("r1", "CustomFields"));
+        }
+
+        [Fact]
+        public void SubmitStopsAtThePaymentMessageWhileBillingAnswersUnpaid()
+        {
+            var screen = Open("r1");
+            screen.Do("tap Menu");
+            Assert.Contains(RequisitionSubmit, screen.Do("tap Next"));
+            Assert.Contains(PaymentInfoMissing, screen.Do("ok"));
+            Assert.Equal("0", Record("r1", "Status"));
+        }
+
+        [Fact]
+        public void PaidRunGoesFromSubmitToCompletedAndRefunds()
+        {
+            var screen = Open("r1");
+            Stripe.StripeConfiguration.StripeClient = new StripeStandIn(paid: true);
+            foreach (var (menuItem, toast, steps) in new[] {
+                ("Next", RequisitionSubmittedSuccessfully, "done,in progress,not started,not started"),
+                ("Next", RequisitionProcessedSuccessfully, "done,done,in progress,not started"),
+                ("MoneyTransfer", PaymentProcessedSuccessfully, "done,done,in progress,not started"),
+                ("Next", RequisitionCompletedSuccessfully, "done,done,done,done") })
+            {
+                screen.Do("tap Menu");
+                screen.Do("tap " + menuItem);
+                var text = screen.Do("ok");
+                Assert.Contains(toast, text);
+                Assert.Equal(steps, Steps(text));
+            }
+            Assert.Equal("3", Record("r1", "Status"));
+
+            var swiped = screen.Do("tap Swipe");
+            screen.Do("tap " + Items(swiped, Glyph("Back")).First());
+            var refunded = screen.Do("ok");
+            Assert.Contains(RefundProcessedSuccessfully, refunded);
+            Assert.Contains("Refund status: succeeded", refunded);
+            Assert.Equal(new[] { 0, 1 }, ServerHost.Records("payments").Where(p => (string)p["SourceId"] == "r1").Select(p => (int)p["PaymentType"]));
+        }
+
+        [Fact]
+        public void DetailsOpensTheMasterDetailPage()
+        {
+            var text = Open("r3").Do("tap Details");
+            Assert.Contains("== Master Detail ==", text);
+            foreach (var shown in new[] { "RQ-1003", "Status: Processing", "Client: Claire Bennett", "Price: 450.00" })
+                Assert.Contains(shown, text);
+        }
+
+        [Theory]
+        [InlineData("r1", "staff@belvevel.test", "staff123", "Next")]        // a saved draft is submitted by anyone
+        [InlineData("r2", "staff@belvevel.test", "staff123", "")]            // Submitted and Processing move on by admins only
+        [InlineData("r2", "admin@belvevel.test", "admin123", "Next")]
+        [InlineData("r3", "admin@belvevel.test", "admin123", "Next,MoneyTransfer")]   // no payment yet: charge offered
+        [InlineData("r4", "admin@belvevel.test", "admin123", "Next,MoneyTransfer")]   // the latest payment is a refund
+        [InlineData("r6", "admin@belvevel.test", "admin123", "Next")]        // the latest payment is a charge
+        [InlineData("r5", "admin@belvevel.test", "admin123", "")]            // Completed: no menu
+        public void MenuFollowsStatusRoleAndPayments(string id, string email, string password, string items)
+        {
+            var text = Open(id, email, password).Do("tap Menu");
+            var menu = text.Substring(text.IndexOf("[ Menu ]") + 8);
+            Assert.Equal(items, string.Join(",", Regex.Matches(menu, @"\[ (\w+) \]").Select(m => m.Groups[1].Value)));
+        }
+
+        [Fact]
+        public void CompletingNeedsAPayment()
+        {
+            var screen = Open("r3");
+            screen.Do("tap Menu");
+            Assert.Contains(NoPayment, screen.Do("tap Next"));
+            screen.Do("ok");
+            Assert.Equal("2", Record("r3", "Status"));
+        }
+
+        [Fact]
+        public void OnlyTheNewestChargeCanBeRefunded()
+        {
+            foreach (var (id, buttons) in new[] { ("r6", 1), ("r4", 0) })
+            {
+                var screen = Open(id);
+                var text = screen.Render();
+                foreach (var n in Items(text, "[ Swipe ]"))
+                    text = screen.Do("tap " + n);
+                Assert.Equal(buttons + 1, Items(text, Glyph("Back")).Length);   // the host page's back button is one
+            }
+        }
+    }
+}
