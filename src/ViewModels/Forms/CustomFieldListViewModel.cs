@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Belvevel.Ops.Models;
+using Belvevel.Ops.Properties;
 using Syncfusion.SfRadialMenu.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -17,11 +18,13 @@ namespace Belvevel.Ops.ViewModels.Forms
     public class CustomFieldListViewModel : BaseViewModel
     {
         ObservableCollection<CustomField> _customFieldItems;
+        readonly Requisition _requisition;
 
         public CustomFieldListViewModel(object model)
         {
-            if (model is Requisition requisition)
-                CustomFieldItems = new ObservableCollection<CustomField>(requisition.CustomFields.OrderBy(x => x.Order));
+            _requisition = model as Requisition;
+            if (_requisition != null)
+                CustomFieldItems = new ObservableCollection<CustomField>(_requisition.CustomFields.OrderBy(x => x.Order));
 
             ViewPdfCommand = new Command(async obj => await OnViewPdfButtonClicked(obj), CanExecuteViewPdfCommand);
             SaveCommand = new Command(async obj => await OnSaveButtonClicked(obj), CanExecuteSaveCommand);
@@ -35,9 +38,12 @@ namespace Belvevel.Ops.ViewModels.Forms
 
         public ObservableCollection<SfRadialMenuItem> RadialMenuItems { get; protected set; }
 
-        public virtual bool IsReadOnly => false;
+        /// <summary>
+        /// A requisition's fields follow the requisition: read-only to a user who may not modify it.
+        /// </summary>
+        public virtual bool IsReadOnly => _requisition != null && !_requisition.IsAuthorizedToModify(App.LoginManager.CurrentUser);
 
-        public virtual string ImageUrl => null;
+        public virtual string ImageUrl => _requisition?.ImageUrl;
 
         public Command ViewPdfCommand { get; }
 
@@ -49,13 +55,18 @@ namespace Belvevel.Ops.ViewModels.Forms
 
         protected virtual bool CanExecuteViewPdfCommand(object arg) => false;
 
-        protected virtual bool CanExecuteSaveCommand(object arg) => true;
+        protected virtual bool CanExecuteSaveCommand(object arg) => !IsReadOnly;
 
         protected virtual Task OnViewPdfButtonClicked(object obj) => Task.CompletedTask;
 
         /// <summary>
-        /// The items are the model's own field objects, so edits already stand in it.
+        /// The items are the model's own field objects, so edits already stand in it: Apply says so
+        /// and closes the page (the requisition page saves the requisition).
         /// </summary>
-        protected virtual Task OnSaveButtonClicked(object obj) => Task.CompletedTask;
+        protected virtual async Task OnSaveButtonClicked(object obj)
+        {
+            App.Toast(Resources.ChangesApplied, 3000);
+            await Application.Current.MainPage.Navigation.PopAsync();
+        }
     }
 }
