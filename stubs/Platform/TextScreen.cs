@@ -322,8 +322,9 @@ namespace Platform
             Enable(view);
             if (EmbeddedPage?.Invoke(view) is Page embedded)
             {
-                // A renderer parents the hosted page to its view, so resources and styles flow down.
-                if (embedded.Parent == null) embedded.Parent = view;
+                // A renderer parents the hosted page to its view, so resources and styles flow down. The page keeps that
+                // parent, then throws because it is not a Page: caught, or this walk (and Appearing) would stop here.
+                if (embedded.Parent == null) try { embedded.Parent = view; } catch (InvalidOperationException) { }
                 f.Embedded.Add((embedded, view));
                 WalkPage(f, embedded, depth);
                 return;
