@@ -4,8 +4,14 @@ using Xamarin.Forms.Xaml;
 namespace Belvevel.Ops .Views .Forms
 {
 
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AddContactPage : ContentPage
 	{
+		public AddContactPage()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Binds each named control in the page layout to its field, so these fields stay unset
 		/// until this method runs.

@@ -27,6 +27,7 @@ namespace Belvevel.Ops.Properties
         public static string DiscardChanges => Get(nameof(DiscardChanges));
         public static string DocumentApproved => Get(nameof(DocumentApproved));
         public static string ESignaturePageTitle => Get(nameof(ESignaturePageTitle));
+        public static string EmailSent => Get(nameof(EmailSent));
         public static string Error => Get(nameof(Error));
         public static string ForgotPassword => Get(nameof(ForgotPassword));
         public static string ForgotPasswordMessage => Get(nameof(ForgotPasswordMessage));

@@ -55,6 +55,17 @@ namespace Platform
             protected override void DisableTimer() => generation++;
         }
 
+        // The image cache's store (UriImageSource takes it at start): the text screen fetches no image, so it stays empty.
+        sealed class EmptyStore : IIsolatedStorageFile
+        {
+            public Task CreateDirectoryAsync(string path) => Task.CompletedTask;
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(false);
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(false);
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(DateTimeOffset.MinValue);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(new MemoryStream());
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new MemoryStream());
+        }
+
         sealed class Services : IPlatformServices
         {
             public string Platform;
@@ -68,7 +79,7 @@ namespace Platform
             public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
             public Color GetNamedColor(string name) => Color.Default;
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken token) => new HttpClient().GetStreamAsync(uri, token);
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage on the text screen.");
+            public IIsolatedStorageFile GetUserStoreForApplication() => new EmptyStore();
             public void OpenUriAction(Uri uri) => TextScreen.Current?.Event("[open] " + uri);
             public void QuitApplication() => TextScreen.Current?.Quit();
 

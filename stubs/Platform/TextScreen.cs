@@ -404,10 +404,13 @@ namespace Platform
         void Input(Frame f, int depth, VisualElement v, string kind, string text, string placeholder, Action<string> set)
         {
             var it = NewItem(f, v, null, placeholder, f.LastText);
-            if (v is not InputView iv || !iv.IsReadOnly) it.Type = set;
+            if (v is not InputView iv || !iv.IsReadOnly) it.Type = value => { Focus(v, true); set(value); Focus(v, false); };
             f.LastText = null;
             Line(f, depth, $"{No(it)} {kind}: {(string.IsNullOrEmpty(text) ? "(" + placeholder + ")" : text)}{Off(v)}");
         }
+
+        // Typing, as on a phone, focuses the field and leaves it after (a renderer sets IsFocused so).
+        static void Focus(VisualElement v, bool focused) => ((IVisualElementController)v).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 
         void Toggle(Frame f, int depth, VisualElement v, string text, Action toggle)
         {

@@ -11,8 +11,8 @@ namespace Syncfusion.XForms.Buttons
     public class SfButton : SfBorder
     {
         public static readonly BindableProperty TextProperty = Bp.P<SfButton, string>(nameof(Text));
-        public static readonly BindableProperty CommandProperty = Bp.P<SfButton, ICommand>(nameof(Command));
-        public static readonly BindableProperty CommandParameterProperty = Bp.P<SfButton, object>(nameof(CommandParameter));
+        public static readonly BindableProperty CommandProperty = Bp.P<SfButton, ICommand>(nameof(Command), changed: (b, o, n) => ((SfButton)b).OnCommandChanged((ICommand)o, (ICommand)n));
+        public static readonly BindableProperty CommandParameterProperty = Bp.P<SfButton, object>(nameof(CommandParameter), changed: (b, o, n) => ((SfButton)b).OnCanExecuteChanged(b, EventArgs.Empty));
         public static readonly BindableProperty TextColorProperty = Bp.P<SfButton, Color>(nameof(TextColor), Color.Default);
         public static readonly BindableProperty FontFamilyProperty = Bp.P<SfButton, string>(nameof(FontFamily));
         public static readonly BindableProperty FontSizeProperty = Bp.P<SfButton, double>(nameof(FontSize), 14d);
@@ -49,6 +49,16 @@ namespace Syncfusion.XForms.Buttons
         public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
         public bool HasRipple { get => (bool)GetValue(HasRippleProperty); set => SetValue(HasRippleProperty, value); }
         public SfLinearGradientBrush BackgroundGradient { get => (SfLinearGradientBrush)GetValue(BackgroundGradientProperty); set => SetValue(BackgroundGradientProperty, value); }
+
+        // As a button does, the button is enabled only while its command can execute.
+        void OnCommandChanged(ICommand old, ICommand now)
+        {
+            if (old != null) old.CanExecuteChanged -= OnCanExecuteChanged;
+            if (now != null) now.CanExecuteChanged += OnCanExecuteChanged;
+            OnCanExecuteChanged(this, EventArgs.Empty);
+        }
+
+        void OnCanExecuteChanged(object sender, EventArgs e) => IsEnabled = Command?.CanExecute(CommandParameter) != false;
 
         // A disabled button ignores taps; the command runs only when it can execute.
         public void SendClicked()

@@ -13,7 +13,15 @@ using Xamarin.Forms.Xaml.Diagnostics;
 
 namespace Belvevel.Ops.Views.Chat
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RecentChatPage : global::Xamarin.Forms.ContentPage {
+        public RecentChatPage()
+        {
+            InitializeComponent();
+            ListView.ItemTemplate = new DataTemplate(new RecentChatItemTemplate(this).LoadDataTemplate);
+            ListView.RightSwipeTemplate = SwipeButtonTemplate;
+        }
+
         private sealed class RecentChatItemTemplate
         {
             private readonly RecentChatPage page;

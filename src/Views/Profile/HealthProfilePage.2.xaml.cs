@@ -119,7 +119,7 @@ namespace Belvevel.Ops.Views.Profile
                 ItemSize = 74,
                 IsScrollingEnabled = false,
                 AutoFitMode = AutoFitMode.Height,
-                ItemTemplate = new DataTemplate(LoadCardItemTemplate)
+                ItemTemplate = new DataTemplate(LoadCategoryCardTemplate)
             };
             cardList.SetBinding(SfListView.ItemsSourceProperty, "CardItems");
 

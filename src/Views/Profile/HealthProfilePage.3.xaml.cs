@@ -6,8 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Belvevel.Ops.Views.Profile
 {
-    [Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HealthProfilePage : ContentPage
     {
         /// <summary>

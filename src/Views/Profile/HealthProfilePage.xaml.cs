@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Belvevel.Ops.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HealthProfilePage : ContentPage
 
     {
