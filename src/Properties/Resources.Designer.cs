@@ -29,6 +29,7 @@ namespace Belvevel.Ops.Properties
         public static string DiscardChanges => Get(nameof(DiscardChanges));
         public static string DocumentApproved => Get(nameof(DocumentApproved));
         public static string ESignaturePageTitle => Get(nameof(ESignaturePageTitle));
+        public static string EmailSent => Get(nameof(EmailSent));
         public static string Error => Get(nameof(Error));
         public static string MyFileViewer => Get(nameof(MyFileViewer));
         public static string NewAccountPageTitle => Get(nameof(NewAccountPageTitle));
