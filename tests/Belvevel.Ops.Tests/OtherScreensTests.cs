@@ -14,7 +14,7 @@ namespace Belvevel.Ops.Tests
 
         TextScreen Open(string drawerEntry)
         {
-            var screen = _app.SignIn();
+            var screen = _app.SignIn("staff@belvevel.test", "staff123");
             screen.Do("tap " + drawerEntry);
             return screen;
         }

@@ -24,7 +24,7 @@ namespace Belvevel.Ops.ViewModels.Bookmarks
         {
             try
             {
-                var result = await BelvevelRestService.GetRequisitions(new RequisitionSearch { SortColumn = "CreatedDate", SortDirection = "DESC", PageSize = Settings.DefaultPageSize });
+                var result = await BelvevelRestService.GetRequisitions(new RequisitionSearch { ShowAll = Settings.ShowAllRequisitions, SortColumn = "CreatedDate", SortDirection = "DESC", PageSize = Settings.DefaultPageSize });
                 foreach (var requisition in result.Items)
                 {
                     LatestStories.Add(requisition);
