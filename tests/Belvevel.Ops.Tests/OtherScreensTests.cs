@@ -72,6 +72,7 @@ namespace Belvevel.Ops.Tests
             Assert.Contains("RQ-1001", bookmarks);
             Assert.Contains("Nora Abbott", bookmarks);
             Assert.True(bookmarks.IndexOf("RQ-1004") < bookmarks.IndexOf("RQ-1001"), "newest first");
+            Assert.Contains("== RQ-1001 ==", Open("Bookmarks").Do("tap RQ-1001"));
 
             var health = Open("Health Profile").Render();
             Assert.Contains("Alex Carter", health);

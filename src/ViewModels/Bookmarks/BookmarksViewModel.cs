@@ -8,10 +8,10 @@ namespace Belvevel.Ops.ViewModels.Bookmarks
 {
     /// <summary>
     /// The latest requisitions, newest first: one page of them, loaded when the page builds this
-    /// model.
+    /// model. A tapped row opens its requisition, as on the requisition lists.
     /// </summary>
     [Preserve(AllMembers = true)]
-    public class BookmarksViewModel : BaseViewModel
+    public class BookmarksViewModel : Catalog.ArticleListViewModel
     {
         public BookmarksViewModel()
         {
