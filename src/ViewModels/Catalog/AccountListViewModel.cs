@@ -157,35 +157,39 @@ namespace Belvevel.Ops.ViewModels.Catalog
                     {
                         return await UserDialogs.Instance.ConfirmAsync(Resources.DiscardChanges);
                     },
-                    PageOkButtonPressedFunc = async () =>
-                    {
-                        App.ShowLoading("", true);
-
-                        try
-                        {
-                            await BelvevelRestService.CreateAccount(account);
-                            App.Toast(Resources.UpdatedSuccess, 3000);
-
-                            ResetItems();
-                            await LoadMoreAccountItems();
-                            return true;
-                        }
-                        catch (Exception ex)
-                        {
-                            await App.DisplayAlert(Resources.Error, ex.Message, Resources.OK);
-                        }
-                        finally
-                        {
-                            App.HideLoading();
-                        }
-                        return false;
-                    }
+                    PageOkButtonPressedFunc = () => SaveAndReload(async () => { await BelvevelRestService.CreateAccount(account); return true; })
                 }));
             }
             catch (Exception ex)
             {
                 await App.DisplayAlert(Resources.Error, ex.Message, Resources.OK);
             }
+        }
+
+        /// <summary>
+        /// Saves, then reloads the list from the first page, so the account shows in its sorted
+        /// place. An error shows an alert and keeps the page open.
+        /// </summary>
+        async Task<bool> SaveAndReload(Func<Task<bool>> save)
+        {
+            App.ShowLoading("", true);
+            try
+            {
+                var success = await save();
+                App.Toast(Resources.UpdatedSuccess, 3000);
+                ResetItems();
+                await LoadMoreAccountItems();
+                return success;
+            }
+            catch (Exception ex)
+            {
+                await App.DisplayAlert(Resources.Error, ex.Message, Resources.OK);
+            }
+            finally
+            {
+                App.HideLoading();
+            }
+            return false;
         }
 
         public void ResetItems()
@@ -219,29 +223,7 @@ namespace Belvevel.Ops.ViewModels.Catalog
                         {
                             return await UserDialogs.Instance.ConfirmAsync(Resources.DiscardChanges);
                         },
-                        PageOkButtonPressedFunc = async () =>
-                        {
-                            App.ShowLoading("", true);
-
-                            try
-                            {
-                                var success = await BelvevelRestService.UpdateAccount(account);
-                                App.Toast(Resources.UpdatedSuccess, 3000);
-
-                                ResetItems();
-                                await LoadMoreAccountItems();
-                                return success;
-                            }
-                            catch (Exception ex)
-                            {
-                                await App.DisplayAlert(Resources.Error, ex.Message, Resources.OK);
-                            }
-                            finally
-                            {
-                                App.HideLoading();
-                            }
-                            return false;
-                        }
+                        PageOkButtonPressedFunc = () => SaveAndReload(() => BelvevelRestService.UpdateAccount(account))
                     }));
                 }
             }
