@@ -223,7 +223,7 @@ namespace Platform
             }
             if (it == null) { Event("[?] nothing to be " + verb + " is called '" + rest + "'"); return null; }
             if (!can(it)) { Event($"[?] [{it.No}] cannot be {verb}"); return null; }
-            if (it.El != null && !it.El.IsEnabled) { Event($"[?] [{it.No}] is disabled"); return null; }
+            if (Disabled(it.El)) { Event($"[?] [{it.No}] is disabled"); return null; }
             return it;
         }
 
@@ -429,7 +429,10 @@ namespace Platform
         }
 
         static string No(Item it) => "[" + it.No + "]";
-        static string Off(VisualElement v) => v != null && !v.IsEnabled ? " (disabled)" : "";
+        static string Off(VisualElement v) => Disabled(v) ? " (disabled)" : "";
+
+        // As on a phone, a disabled layout passes no touch to what it holds.
+        static bool Disabled(Element e) => e != null && (e is VisualElement v && !v.IsEnabled || Disabled(e.Parent));
 
         static void Line(Frame f, int depth, string text)
         {

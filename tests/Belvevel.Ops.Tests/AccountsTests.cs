@@ -25,6 +25,8 @@ namespace Belvevel.Ops.Tests
         static string Account(string company, string key) =>
             ServerHost.Records("accounts").Single(a => (string)a["CompanyName"] == company)[key]?.ToString();
 
+        static string Groups(string text) => string.Concat(text.Split('\n').Select(l => l.Trim()).Where(l => l.Length == 1 && char.IsUpper(l[0])));
+
         TextScreen Accounts()
         {
             var screen = _app.SignIn();
@@ -47,6 +49,10 @@ namespace Belvevel.Ops.Tests
             text = screen.Do("tap Sorting");
             Assert.Contains("Ward & Lyle LLP", text);
             Assert.DoesNotContain("Baxter Law", text);
+            // The groups keep the order the server sorted the accounts in.
+            screen.Do("tap Load more");
+            Assert.Equal("WTSRPNMLHCB", Groups(screen.Do("tap Load more")));
+            Assert.StartsWith("B", Groups(screen.Do("tap Sorting")));
 
             screen.Do("tap Search");
             text = screen.Do("type Search here lake");
@@ -68,6 +74,29 @@ namespace Belvevel.Ops.Tests
             Assert.Equal(1, Depth);
             Assert.Equal("416-555-0100", Account("Maple Mutual", "PhoneNumber"));
             Assert.Equal("false", Account("Maple Mutual", "Enabled"));
+        }
+
+        [Fact]
+        public void AddressRowEditsTheAccountsOwnAddressAndSaveSendsIt()
+        {
+            var screen = Accounts();
+            screen.Do("tap Maple Mutual");
+            screen.Do("tap Address");
+            screen.Do("type Address Line 1 12 King St");
+            screen.Do("type Postal Code M5V 1A1");
+            screen.Do("back");
+            Assert.Contains("[toast] " + Properties.Resources.UpdatedSuccess, screen.Do("tap Save"));
+            screen.Do("back");
+            screen.Do("ok");
+            screen.Do("tap Maple Mutual");
+            var text = screen.Do("tap Address");
+            Assert.Contains("Entry: 12 King St", text);
+            Assert.Contains("Entry: M5V 1A1", text);
+            screen.Do("back");
+            screen.Do("back");
+            screen.Do("ok");
+            screen.Do("tap Baxter Law");
+            Assert.Contains("Entry: 140 Bay St", screen.Do("tap Address"));
         }
 
         [Fact]

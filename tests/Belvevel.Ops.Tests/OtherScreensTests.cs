@@ -85,10 +85,6 @@ namespace Belvevel.Ops.Tests
             var contact = Open("Add Contact").Render();
             Assert.Contains("Picker Marital Status", contact);
             Assert.Contains("(Opposing Counsel)", contact);
-
-            var address = Open("Add Address");
-            address.Do("type City Ottawa");
-            Assert.Contains("Entry: ON", address.Do("type Province ON"));
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
@@ -6,7 +8,7 @@ namespace Belvevel.Ops.Behaviors.Navigation
 {
     /// <summary>
     /// Groups a contacts list under the first letter of each contact's company (or name), the Key
-    /// its group header shows.
+    /// its group header shows. The groups keep the order the server sorted the contacts in.
     /// </summary>
     public class ContactsListViewBehavior : Behavior<SfListView>
     {
@@ -20,7 +22,9 @@ namespace Belvevel.Ops.Behaviors.Navigation
                 {
                     var name = (item.GetType().GetProperty("CompanyName") ?? item.GetType().GetProperty("Name"))?.GetValue(item) as string;
                     return string.IsNullOrEmpty(name) ? "#" : name.Substring(0, 1).ToUpperInvariant();
-                }
+                },
+                Comparer = Comparer<GroupResult>.Create((a, b) =>
+                    ((IList)listView.ItemsSource).IndexOf(a.Items[0]).CompareTo(((IList)listView.ItemsSource).IndexOf(b.Items[0])))
             });
         }
     }

@@ -44,9 +44,13 @@ namespace Belvevel.Ops.ViewModels.Profile
         public Command AvailableCommand { get; set; }
         public Command SaveCommand { get; set; }
 
+        /// <summary>
+        /// The address form gets the account's own Address (a new one when it has none), so the
+        /// profile's Save sends the edits with the account.
+        /// </summary>
         private async void AddressButtonClicked(object obj)
         {
-            await UpdateSelectedItemColor(obj);
+            await OpenForm(obj, "Views.Forms.AddAddressPage", Item.Address = Item.Address ?? new Address());
         }
 
         private async void SaveButtonClicked(object obj)
@@ -94,12 +98,17 @@ namespace Belvevel.Ops.ViewModels.Profile
         /// </summary>
         private async void ContactButtonClicked(object obj)
         {
+            await OpenForm(obj, "Views.Forms.AddAccountPage", Item);
+        }
+
+        private async System.Threading.Tasks.Task OpenForm(object obj, string pageName, object model)
+        {
             await UpdateSelectedItemColor(obj);
             var template = new Template
             {
                 Name = Item.FullName,
-                PageName = "Views.Forms.AddAccountPage",
-                Model = Item,
+                PageName = pageName,
+                Model = model,
                 PageBackButtonPressedFunc = async () =>
                 {
                     OnPropertyChanged(nameof(Item));

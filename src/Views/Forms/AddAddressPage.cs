@@ -7,11 +7,6 @@ namespace Belvevel.Ops.Views.Forms
     [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class AddAddressPage : ContentPage
     {
-        // The drawer opens the page with no record.
-        public AddAddressPage () : this (null)
-        {
-        }
-
         public AddAddressPage (object model)
         {
             InitializeComponent ();
