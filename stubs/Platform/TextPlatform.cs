@@ -111,9 +111,8 @@ namespace Platform
                     Label l => TextSize(TextScreen.LabelText(l), l.FontSize, w, 0),
                     Button b => TextSize(b.Text, b.FontSize, w, 32),
                     Editor => new Size(w, 88),
-                    InputView or Picker or DatePicker or TimePicker or SearchBar => new Size(w, 44),
+                    InputView or Picker or DatePicker => new Size(w, 44),
                     Switch => new Size(52, 32),
-                    CheckBox or RadioButton => new Size(32, 32),
                     _ => new Size(40, 40),
                 };
                 if (view is Button) size.Height = Math.Max(size.Height, 40);

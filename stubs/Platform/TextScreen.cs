@@ -64,8 +64,6 @@ namespace Platform
             subscribed = true;
             MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, Page.AlertSignalName,
                 (p, a) => Current?.Alert(a.Title, a.Message, a.Accept, a.Cancel, a.SetResult));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, Page.ActionSheetSignalName, (p, a) => Current?.Sheet(a));
-            MessagingCenter.Subscribe<Page, PromptArguments>(subscriber, Page.PromptSignalName, (p, a) => Current?.Prompt(a));
         }
 
         internal void Event(string line) { lock (events) events.Add(line); }
@@ -100,20 +98,6 @@ namespace Platform
             return TakeEvents() + Render();
         }
 
-        public bool WaitFor(Func<string, bool> screenTest, int ms)
-        {
-            long end = Environment.TickCount64 + ms;
-            while (true)
-            {
-                string s;
-                lock (events) s = string.Concat(events.Select(e => e + "\n"));
-                if (screenTest(s + Render())) return true;
-                long left = end - Environment.TickCount64;
-                if (left <= 0) return false;
-                loop.Pump(WaitsOnUser, 50, 50, (int)Math.Min(left, 200));
-            }
-        }
-
         public void Run(TextReader input, TextWriter output)
         {
             bool echo = input != Console.In || Console.IsInputRedirected;
@@ -138,28 +122,6 @@ namespace Platform
                     : Is(line, "ok") || Is(line, "yes") ? accept != null : Is(line, "cancel") || Is(line, "no") ? false : null;
                 if (r is bool b) result(b);
                 return r != null;
-            });
-        }
-
-        void Sheet(ActionSheetArguments a)
-        {
-            var options = (a.Buttons ?? Enumerable.Empty<string>()).Append(a.Destruction).Append(a.Cancel).Where(o => o != null).ToList();
-            AddDialog("[sheet] " + a.Title + "  " + Buttons(options.ToArray()), line =>
-            {
-                var pick = options.FirstOrDefault(o => Is(line, o));
-                if (pick == null && !Is(line, "cancel")) return false;
-                a.SetResult(pick ?? a.Cancel);
-                return true;
-            });
-        }
-
-        void Prompt(PromptArguments a)
-        {
-            var hint = string.IsNullOrEmpty(a.Placeholder) ? "" : " (" + a.Placeholder + ")";
-            AddDialog("[prompt] " + a.Title + ": " + a.Message + hint + "  " + Buttons(a.Accept, a.Cancel), line =>
-            {
-                a.SetResult(Is(line, "cancel") || Is(line, a.Cancel) ? null : line);
-                return true;
             });
         }
 
@@ -230,7 +192,6 @@ namespace Platform
         void Back()
         {
             var f = Walk();
-            if (f.Chain.OfType<FlyoutPage>().LastOrDefault(p => p.IsPresented) is FlyoutPage open) { open.IsPresented = false; return; }
             foreach (var (root, _) in Enumerable.Reverse(f.Embedded))
                 if (root is NavigationPage np && np.Navigation.NavigationStack.Count > 1) { np.SendBackButtonPressed(); return; }
             var top = TopPage();
@@ -291,7 +252,7 @@ namespace Platform
             if (page == null) return;
             f.Chain.Add(page);
             Enable(page);
-            if (page is not IPageContainer<Page> && page is not FlyoutPage && !string.IsNullOrEmpty(page.Title))
+            if (page is not IPageContainer<Page> && !string.IsNullOrEmpty(page.Title))
                 Line(f, depth, "== " + page.Title + " ==");
             if (page.ToolbarItems.Count > 0)
                 Line(f, depth, "toolbar: " + string.Join("  ", page.ToolbarItems.Select(t =>
@@ -303,11 +264,6 @@ namespace Platform
                     Line(f, depth, "tabs: " + string.Join(" | ", tp.Children.Select(c =>
                         No(NewItem(f, null, () => tp.CurrentPage = c, c.Title)) + " " + (c == tp.CurrentPage ? "*" + c.Title + "*" : c.Title))));
                     WalkPage(f, tp.CurrentPage, depth);
-                    break;
-                case FlyoutPage fp:
-                    Line(f, depth, No(NewItem(f, null, () => fp.IsPresented = !fp.IsPresented, "menu")) + " (menu)");
-                    if (fp.IsPresented) WalkPage(f, fp.Flyout, depth + 1);
-                    WalkPage(f, fp.Detail, depth);
                     break;
                 case ContentPage cp: WalkView(f, cp.Content, depth + 1, null); break;
                 default:
@@ -341,15 +297,8 @@ namespace Platform
                     return;
                 case Entry e: Input(f, depth, e, "Entry", e.IsPassword ? new string('*', e.Text?.Length ?? 0) : e.Text, e.Placeholder, v => e.Text = v); return;
                 case Editor ed: Input(f, depth, ed, "Editor", ed.Text, ed.Placeholder, v => ed.Text = v); return;
-                case SearchBar sb: Input(f, depth, sb, "Search", sb.Text, sb.Placeholder, v => sb.Text = v); return;
                 case DatePicker dp: Input(f, depth, dp, "Date", dp.Date.ToString("yyyy-MM-dd"), null, v => dp.Date = DateTime.Parse(v, CultureInfo.InvariantCulture)); return;
-                case TimePicker tp: Input(f, depth, tp, "Time", tp.Time.ToString(@"hh\:mm"), null, v => tp.Time = TimeSpan.Parse(v, CultureInfo.InvariantCulture)); return;
                 case Switch sw: Toggle(f, depth, sw, "Switch: " + (sw.IsToggled ? "on" : "off"), () => sw.IsToggled = !sw.IsToggled); return;
-                case CheckBox cb: Toggle(f, depth, cb, "CheckBox: " + (cb.IsChecked ? "on" : "off"), () => cb.IsChecked = !cb.IsChecked); return;
-                case RadioButton rb:
-                    var ri = NewItem(f, rb, () => rb.IsChecked = true, rb.Content?.ToString());
-                    Line(f, depth, No(ri) + (rb.IsChecked ? " (o) " : " ( ) ") + rb.Content + Off(rb));
-                    return;
                 case Picker p:
                     var pi = NewItem(f, p, null, p.Title, f.LastText);
                     pi.Pick = v =>
@@ -362,7 +311,6 @@ namespace Platform
                     var choices = string.Join(" | ", p.Items.Take(12)) + (p.Items.Count > 12 ? " | ..." : "");
                     Line(f, depth, $"{No(pi)} Picker {p.Title}: {(p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : "-")}  ({choices}){Off(p)}");
                     return;
-                case ListView lv: WalkList(f, lv, depth); return;
             }
             var kids = ((IElementController)view).LogicalChildren.OfType<View>().Where(k => k.IsVisible);
             if (view is Grid) kids = kids.OrderBy(Grid.GetRow).ThenBy(Grid.GetColumn);
@@ -373,19 +321,6 @@ namespace Platform
                 var name = view is Image img ? "image " + ImageName(img.Source) : view.AutomationId ?? view.GetType().Name;
                 own.Item = NewItem(f, view, own.Tap, name);
                 Line(f, depth, No(own.Item) + " (" + name + ")" + Off(view));
-            }
-        }
-
-        void WalkList(Frame f, ListView lv, int depth)
-        {
-            var cells = ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
-            for (int i = 0; i < cells.Count; i++)
-            {
-                int index = i;
-                var cell = cells[i];
-                var row = new Owner { El = lv, Tap = () => lv.NotifyRowTapped(index, cell) };
-                if (cell is ViewCell vc) WalkView(f, vc.View, depth + 1, row);
-                else if (cell is TextCell tc) Text(f, depth + 1, tc.Text + (string.IsNullOrEmpty(tc.Detail) ? "" : " - " + tc.Detail), row);
             }
         }
 

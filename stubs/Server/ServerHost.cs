@@ -1,4 +1,4 @@
-// Stand-in for the app's web API (not served here): every route of the app's REST client, on loopback only.
+// Stand-in for the app's web API (not served here): every route the app reaches through its REST client, on loopback only.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using static Belvevel.Ops.Server.Store;
@@ -137,8 +137,6 @@ public static class ServerHost
         }, true);
 
         On(app, "GET", "users", c => c.MeColl == "users" ? Pub(c.Me) : null);
-        On(app, "POST", "users", c => Search(Of("users"), c.Obj, Slim));
-        On(app, "POST", "users/new", c => { NewEmail(c.Need); return Pub(Add("users", c.Obj)); });
         On(app, "POST", "users/pending", c => { NewEmail(c.Need); c.Obj["Status"] = 0; return Pub(Add("users", c.Obj)); }, true);
         On(app, "PUT", "users/{id}", c => Replace("users", c["id"], c.Need, "User") != null);
         On(app, "GET", "users/{id}/signature", c => Sig(Get("users", c["id"], "User")));
@@ -156,24 +154,6 @@ public static class ServerHost
             var id = Str(Get("clients", c["id"], "Client"), "Id");
             var sources = Of("requisitions").Where(r => Same(Str(r, "ClientId"), id)).Select(r => Str(r, "Id")).Append(id).ToHashSet(StringComparer.OrdinalIgnoreCase);
             return Items(Of("myfiles").Where(f => sources.Contains(Str(f, "SourceId") ?? "")), Slim);
-        });
-        On(app, "GET", "clients/{id}/myfiles/new/{templateId}", c =>
-        {
-            var f = FileFrom(c["templateId"], c);
-            f["SourceId"] = Str(Get("clients", c["id"], "Client"), "Id");
-            return Clone(Add("myfiles", f));
-        });
-        // Merging fills the first client's empty fields from the second, moves its records over and removes it.
-        On(app, "GET", "clients/{id}/merge/{fromId}", c =>
-        {
-            JsonObject to = Get("clients", c["id"], "Client"), from = Get("clients", c["fromId"], "Client");
-            if (to == from) throw new ApiError(400, "A client cannot be merged into itself.");
-            foreach (var (k, v) in from.ToList()) if (v != null && Unset(to, k)) to[k] = v.DeepClone();
-            string toId = Str(to, "Id"), fromId = Str(from, "Id");
-            foreach (var r in Of("requisitions").Where(r => Same(Str(r, "ClientId"), fromId))) r["ClientId"] = toId;
-            foreach (var f in Of("myfiles").Where(f => Same(Str(f, "SourceId"), fromId))) f["SourceId"] = toId;
-            Of("clients").Remove(from);
-            return Pub(to);
         });
 
         // Requisitions
@@ -221,7 +201,6 @@ public static class ServerHost
             return Paid(true, "succeeded");
         });
         On(app, "POST", "payments/search", c => Search(Of("payments"), c.Obj, Clone));
-        On(app, "GET", "payments/{id}", c => Clone(Get("payments", c["id"], "Payment")));
         On(app, "DELETE", "payments/{id}", c =>
         {
             var p = Get("payments", c["id"], "Payment");
@@ -264,12 +243,8 @@ public static class ServerHost
             return Replace("myfiles", c["id"], f, "File") != null;
         });
 
-        // Access invites and invoices
-        On(app, "POST", "accessinvites/new", c => c.Obj == null ? Blank("accessinvites") : Clone(Add("accessinvites", c.Obj)));
-        On(app, "POST", "accessinvites", c => Search(Of("accessinvites"), c.Obj, Clone));
-        On(app, "PUT", "accessinvites/{id}", c => Replace("accessinvites", c["id"], c.Need, "Access invite") != null);
+        // Invoices
         On(app, "POST", "invoices", c => Search(Of("invoices"), c.Obj, Clone));
-        On(app, "GET", "invoices/{id}", c => Clone(Get("invoices", c["id"], "Invoice")));
 
         app.MapFallback((HttpContext h) => Results.Text(Error($"No route {h.Request.Method} {h.Request.Path}."), "application/json; charset=utf-8", null, 404));
     }

@@ -95,7 +95,7 @@ public static class Store
         _ => false
     };
 
-    static readonly string[] EqualKeys = { "SourceId", "SocialId", "RequisitionId", "ClientId", "AccountId", "CategoryId", "CreatedById", "Status", "Email" };
+    static readonly string[] EqualKeys = { "SourceId", "SocialId", "RequisitionId", "CategoryId" };
 
     // Filters on the search body's fields, sorts on SortColumn/SortDirection, pages on PageIndex/PageSize.
     public static JsonObject Search(IEnumerable<JsonObject> rows, JsonObject q, Func<JsonObject, JsonObject> shape)
@@ -107,7 +107,7 @@ public static class Store
             if (Str(q, "Name") is string name && name != "")
                 rows = rows.Where(r => Has(Str(r, "Name") ?? Str(r, "FullName"), name));
             var col = Str(q, "FilterColumn");
-            if ((Str(q, "FilterValue") ?? Str(q, "FilterText")) is string f && f != "")
+            if (Str(q, "FilterValue") is string f && f != "")
                 rows = rows.Where(r => string.IsNullOrEmpty(col) ? r.Any(p => Has(Str(r, p.Key), f)) : Has(Str(r, col), f));
             if (Str(q, "SortColumn") is string sc && sc != "")
             {

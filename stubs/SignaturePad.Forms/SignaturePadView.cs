@@ -71,8 +71,6 @@ namespace SignaturePad.Forms
             }
         }
 
-        public bool IsBlank => points.Length == 0;
-
         public void Clear()
         {
             Points = null;

@@ -19,8 +19,6 @@ namespace Syncfusion.XForms.Buttons
         public static readonly BindableProperty FontAttributesProperty = Bp.P<SfButton, FontAttributes>(nameof(FontAttributes));
         public static readonly BindableProperty HorizontalTextAlignmentProperty = Bp.P<SfButton, TextAlignment>(nameof(HorizontalTextAlignment), TextAlignment.Center);
         public static readonly BindableProperty VerticalTextAlignmentProperty = Bp.P<SfButton, TextAlignment>(nameof(VerticalTextAlignment), TextAlignment.Center);
-        public static readonly BindableProperty LineBreakModeProperty = Bp.P<SfButton, LineBreakMode>(nameof(LineBreakMode), LineBreakMode.WordWrap);
-        public static readonly BindableProperty HasRippleProperty = Bp.P<SfButton, bool>(nameof(HasRipple), true);
         public static readonly BindableProperty BackgroundGradientProperty = Bp.P<SfButton, SfLinearGradientBrush>(nameof(BackgroundGradient));
 
         public event EventHandler Clicked;
@@ -46,8 +44,6 @@ namespace Syncfusion.XForms.Buttons
         public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
         public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
         public TextAlignment VerticalTextAlignment { get => (TextAlignment)GetValue(VerticalTextAlignmentProperty); set => SetValue(VerticalTextAlignmentProperty, value); }
-        public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
-        public bool HasRipple { get => (bool)GetValue(HasRippleProperty); set => SetValue(HasRippleProperty, value); }
         public SfLinearGradientBrush BackgroundGradient { get => (SfLinearGradientBrush)GetValue(BackgroundGradientProperty); set => SetValue(BackgroundGradientProperty, value); }
 
         // The button is enabled while its command can execute, as a Button is.

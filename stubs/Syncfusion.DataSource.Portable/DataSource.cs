@@ -11,7 +11,7 @@ using System.Runtime.CompilerServices;
 
 namespace Syncfusion.DataSource
 {
-    public enum ListSortDirection { Ascending, Descending }
+    public enum ListSortDirection { Ascending }
 
     public class SortDescriptor
     {
@@ -30,7 +30,6 @@ namespace Syncfusion.DataSource
     {
         public object Key { get; internal set; }
         public IList<object> Items { get; } = new List<object>();
-        public int Count => Items.Count;
     }
 
     public class DataSource
@@ -49,20 +48,13 @@ namespace Syncfusion.DataSource
 
         internal event Action Changed;
 
-        // The items to show: filtered, sorted (stable), and grouped by the first descriptor (groups by key, ascending, or by the descriptor's Comparer); null when not grouped.
+        // The items to show: filtered, sorted ascending (stable) on the first sort descriptor, and grouped by the first group descriptor (groups by key, ascending, or by the descriptor's Comparer); null when not grouped.
         internal List<object> Arrange(IEnumerable source, out List<GroupResult> groups)
         {
             IEnumerable<object> items = (source ?? new object[0]).Cast<object>();
             if (Filter != null) items = items.Where(i => Filter(i));
-            IOrderedEnumerable<object> sorted = null;
-            foreach (var d in SortDescriptors)
-            {
-                Func<object, object> key = i => Value(i, d.PropertyName);
-                var desc = d.Direction == ListSortDirection.Descending;
-                sorted = sorted == null ? (desc ? items.OrderByDescending(key, Cmp) : items.OrderBy(key, Cmp))
-                    : (desc ? sorted.ThenByDescending(key, Cmp) : sorted.ThenBy(key, Cmp));
-            }
-            var list = (sorted ?? items).ToList();
+            var d = SortDescriptors.FirstOrDefault();
+            var list = (d == null ? items : items.OrderBy(i => Value(i, d.PropertyName), Cmp)).ToList();
             groups = null;
             var g = GroupDescriptors.FirstOrDefault();
             if (g == null) return list;

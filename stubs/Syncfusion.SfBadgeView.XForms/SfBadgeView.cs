@@ -4,9 +4,9 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.BadgeView
 {
-    public enum BadgeIcon { None, Available, Away, Busy, Dot }
-    public enum BadgeAlignment { Start, Center, End }
-    public enum BadgePosition { TopRight, TopLeft, BottomRight, BottomLeft }
+    public enum BadgeIcon { None, Available, Away, Busy }
+    public enum BadgeAlignment { Center, End }
+    public enum BadgePosition { BottomRight }
     public enum BadgeType { None, Primary }
 
     public class BadgeSetting : Element

@@ -15,7 +15,6 @@ namespace Syncfusion.ListView.XForms
     public enum TouchGesture { Tap }
     public enum AutoFitMode { None, Height, DynamicHeight }
     public enum LoadMoreOption { None, Auto, AutoOnScroll }
-    public enum CachingStrategy { RecycleTemplate }
     public class LinearLayout { }
 
     public class ItemTappedEventArgs : EventArgs
@@ -24,7 +23,7 @@ namespace Syncfusion.ListView.XForms
         public object ItemData { get; }
     }
 
-    // One child per header, group header, row, busy line, "Load more" button and footer, stacked top to bottom.
+    // One child per group header, row, busy line, "Load more" button and footer, stacked top to bottom.
     public class SfListView : Layout<View>
     {
         static BindableProperty P<T>(string name, T def = default, BindingMode mode = BindingMode.OneWay, bool rebuild = false, bool forget = false) =>
@@ -32,10 +31,8 @@ namespace Syncfusion.ListView.XForms
 
         public static readonly BindableProperty ItemsSourceProperty = Bp.P<SfListView, IEnumerable>(nameof(ItemsSource), changed: (b, o, n) => ((SfListView)b).OnItemsSourceChanged(o, n));
         public static readonly BindableProperty ItemTemplateProperty = P<DataTemplate>(nameof(ItemTemplate), forget: true);
-        public static readonly BindableProperty HeaderTemplateProperty = P<DataTemplate>(nameof(HeaderTemplate), forget: true);
         public static readonly BindableProperty FooterTemplateProperty = P<DataTemplate>(nameof(FooterTemplate), forget: true);
         public static readonly BindableProperty GroupHeaderTemplateProperty = P<DataTemplate>(nameof(GroupHeaderTemplate), rebuild: true);
-        public static readonly BindableProperty LeftSwipeTemplateProperty = P<DataTemplate>(nameof(LeftSwipeTemplate), forget: true);
         public static readonly BindableProperty RightSwipeTemplateProperty = P<DataTemplate>(nameof(RightSwipeTemplate), forget: true);
         public static readonly BindableProperty AllowSwipingProperty = P<bool>(nameof(AllowSwiping), forget: true);
         public static readonly BindableProperty SelectedItemProperty = P<object>(nameof(SelectedItem), mode: BindingMode.TwoWay);
@@ -45,39 +42,26 @@ namespace Syncfusion.ListView.XForms
         public static readonly BindableProperty LoadMoreOptionProperty = P<LoadMoreOption>(nameof(LoadMoreOption), rebuild: true);
         public static readonly BindableProperty LayoutManagerProperty = P<LinearLayout>(nameof(LayoutManager));
         public static readonly BindableProperty ItemSizeProperty = P(nameof(ItemSize), 40d);
-        public static readonly BindableProperty ItemHeightProperty = P(nameof(ItemHeight), 40d);
         public static readonly BindableProperty ItemSpacingProperty = P<Thickness>(nameof(ItemSpacing));
         public static readonly BindableProperty SelectionModeProperty = P(nameof(SelectionMode), SelectionMode.Single);
         public static readonly BindableProperty SelectionGestureProperty = P<TouchGesture>(nameof(SelectionGesture));
         public static readonly BindableProperty SelectionBackgroundColorProperty = P(nameof(SelectionBackgroundColor), Color.Default);
         public static readonly BindableProperty AutoFitModeProperty = P<AutoFitMode>(nameof(AutoFitMode));
-        public static readonly BindableProperty CachingStrategyProperty = P<CachingStrategy>(nameof(CachingStrategy));
-        public static readonly BindableProperty IsStickyHeaderProperty = P<bool>(nameof(IsStickyHeader));
-        public static readonly BindableProperty HasUnevenRowsProperty = P<bool>(nameof(HasUnevenRows));
-        public static readonly BindableProperty SwipeOffsetProperty = P<double>(nameof(SwipeOffset));
-        public static readonly BindableProperty IsSwipeEnabledProperty = P<bool>(nameof(IsSwipeEnabled));
-        public static readonly BindableProperty EnableDynamicLoadMoreProperty = P<bool>(nameof(EnableDynamicLoadMore));
-        public static readonly BindableProperty EnableContainerViewProperty = P<bool>(nameof(EnableContainerView));
-        public static readonly BindableProperty SwipeSensitivityProperty = P<double>(nameof(SwipeSensitivity));
         public static readonly BindableProperty OrientationProperty = P<StackOrientation>(nameof(Orientation));
         public static readonly BindableProperty IsScrollBarVisibleProperty = P(nameof(IsScrollBarVisible), true);
         public static readonly BindableProperty AllowGroupExpandCollapseProperty = P<bool>(nameof(AllowGroupExpandCollapse));
         public static readonly BindableProperty IsScrollingEnabledProperty = P(nameof(IsScrollingEnabled), true);
 
-        public event EventHandler<ItemTappedEventArgs> ItemTapped;
-
         Dictionary<object, View> rows = new Dictionary<object, View>(RefEq.Instance);
-        View header, footer;
+        View footer;
         DS dataSource;
 
         public SfListView() { dataSource = new DS(); dataSource.Changed += RefreshView; }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
-        public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }
         public DataTemplate FooterTemplate { get => (DataTemplate)GetValue(FooterTemplateProperty); set => SetValue(FooterTemplateProperty, value); }
         public DataTemplate GroupHeaderTemplate { get => (DataTemplate)GetValue(GroupHeaderTemplateProperty); set => SetValue(GroupHeaderTemplateProperty, value); }
-        public DataTemplate LeftSwipeTemplate { get => (DataTemplate)GetValue(LeftSwipeTemplateProperty); set => SetValue(LeftSwipeTemplateProperty, value); }
         public DataTemplate RightSwipeTemplate { get => (DataTemplate)GetValue(RightSwipeTemplateProperty); set => SetValue(RightSwipeTemplateProperty, value); }
         public bool AllowSwiping { get => (bool)GetValue(AllowSwipingProperty); set => SetValue(AllowSwipingProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
@@ -87,20 +71,11 @@ namespace Syncfusion.ListView.XForms
         public LoadMoreOption LoadMoreOption { get => (LoadMoreOption)GetValue(LoadMoreOptionProperty); set => SetValue(LoadMoreOptionProperty, value); }
         public LinearLayout LayoutManager { get => (LinearLayout)GetValue(LayoutManagerProperty); set => SetValue(LayoutManagerProperty, value); }
         public double ItemSize { get => (double)GetValue(ItemSizeProperty); set => SetValue(ItemSizeProperty, value); }
-        public double ItemHeight { get => (double)GetValue(ItemHeightProperty); set => SetValue(ItemHeightProperty, value); }
         public Thickness ItemSpacing { get => (Thickness)GetValue(ItemSpacingProperty); set => SetValue(ItemSpacingProperty, value); }
         public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
         public TouchGesture SelectionGesture { get => (TouchGesture)GetValue(SelectionGestureProperty); set => SetValue(SelectionGestureProperty, value); }
         public Color SelectionBackgroundColor { get => (Color)GetValue(SelectionBackgroundColorProperty); set => SetValue(SelectionBackgroundColorProperty, value); }
         public AutoFitMode AutoFitMode { get => (AutoFitMode)GetValue(AutoFitModeProperty); set => SetValue(AutoFitModeProperty, value); }
-        public CachingStrategy CachingStrategy { get => (CachingStrategy)GetValue(CachingStrategyProperty); set => SetValue(CachingStrategyProperty, value); }
-        public bool IsStickyHeader { get => (bool)GetValue(IsStickyHeaderProperty); set => SetValue(IsStickyHeaderProperty, value); }
-        public bool HasUnevenRows { get => (bool)GetValue(HasUnevenRowsProperty); set => SetValue(HasUnevenRowsProperty, value); }
-        public double SwipeOffset { get => (double)GetValue(SwipeOffsetProperty); set => SetValue(SwipeOffsetProperty, value); }
-        public bool IsSwipeEnabled { get => (bool)GetValue(IsSwipeEnabledProperty); set => SetValue(IsSwipeEnabledProperty, value); }
-        public bool EnableDynamicLoadMore { get => (bool)GetValue(EnableDynamicLoadMoreProperty); set => SetValue(EnableDynamicLoadMoreProperty, value); }
-        public bool EnableContainerView { get => (bool)GetValue(EnableContainerViewProperty); set => SetValue(EnableContainerViewProperty, value); }
-        public double SwipeSensitivity { get => (double)GetValue(SwipeSensitivityProperty); set => SetValue(SwipeSensitivityProperty, value); }
         public StackOrientation Orientation { get => (StackOrientation)GetValue(OrientationProperty); set => SetValue(OrientationProperty, value); }
         public bool IsScrollBarVisible { get => (bool)GetValue(IsScrollBarVisibleProperty); set => SetValue(IsScrollBarVisibleProperty, value); }
         public bool AllowGroupExpandCollapse { get => (bool)GetValue(AllowGroupExpandCollapseProperty); set => SetValue(AllowGroupExpandCollapseProperty, value); }
@@ -120,13 +95,12 @@ namespace Syncfusion.ListView.XForms
         }
 
         // Rows are kept per item, so a rebuild reuses them and only new items realise the template.
-        public virtual void RefreshView()
+        void RefreshView()
         {
             var list = dataSource.Arrange(ItemsSource, out var groups);
             var old = rows;
             rows = new Dictionary<object, View>(RefEq.Instance);
             var kids = new List<View>();
-            if (HeaderTemplate != null) kids.Add(header = header ?? Realise(HeaderTemplate, null));
             void AddRow(object item)
             {
                 if (item == null || !old.TryGetValue(item, out var v) || rows.ContainsKey(item)) v = MakeRow(item);
@@ -154,19 +128,12 @@ namespace Syncfusion.ListView.XForms
             foreach (var k in kids) Children.Add(k);
         }
 
-        // Hides every open swipe view.
-        public void ResetSwipe()
-        {
-            foreach (var c in Children) (c as Row)?.Swipe(false);
-        }
-
-        // A tap selects the item (whatever the SelectionMode), raises ItemTapped and runs TapCommand with the same args.
+        // A tap selects the item (whatever the SelectionMode) and runs TapCommand.
         protected virtual void OnItemTapped(object item)
         {
             if (!IsEnabled) return;
             SelectedItem = item;
             var args = new ItemTappedEventArgs(item);
-            ItemTapped?.Invoke(this, args);
             if (TapCommand?.CanExecute(args) == true) TapCommand.Execute(args);
         }
 
@@ -179,7 +146,7 @@ namespace Syncfusion.ListView.XForms
             var tap = new TapGestureRecognizer();
             tap.Tapped += (s, e) => OnItemTapped(item);
             content.GestureRecognizers.Add(tap);
-            View row = AllowSwiping && (LeftSwipeTemplate != null || RightSwipeTemplate != null) ? new Row(this, content) : content;
+            View row = AllowSwiping && RightSwipeTemplate != null ? new Row(this, content) : content;
             row.BindingContext = item;
             return row;
         }
@@ -193,7 +160,7 @@ namespace Syncfusion.ListView.XForms
 
         void Changed(bool forget)
         {
-            if (forget) { rows.Clear(); header = footer = null; }
+            if (forget) { rows.Clear(); footer = null; }
             RefreshView();
         }
 
@@ -227,8 +194,7 @@ namespace Syncfusion.ListView.XForms
                 foreach (var v in open) Children.Remove(v);
                 open.Clear();
                 if (!show) return;
-                foreach (var t in new[] { list.LeftSwipeTemplate, list.RightSwipeTemplate })
-                    if (t != null) open.Add(list.Realise(t, BindingContext));
+                if (list.RightSwipeTemplate != null) open.Add(list.Realise(list.RightSwipeTemplate, BindingContext));
                 foreach (var v in open) Children.Add(v);
             }
         }

@@ -10,20 +10,20 @@ namespace Syncfusion.SfNavigationDrawer.XForms
 
         public static readonly BindableProperty ContentViewProperty = P<View>(nameof(ContentView));
         public static readonly BindableProperty DrawerContentViewProperty = P<View>(nameof(DrawerContentView));
-        public static readonly BindableProperty IsOpenProperty = Bp.P<SfNavigationDrawer, bool>(nameof(IsOpen), false, BindingMode.TwoWay, (b, o, n) => ((SfNavigationDrawer)b).Rebuild());
         public static readonly BindableProperty DrawerHeaderHeightProperty = Bp.P<SfNavigationDrawer, double>(nameof(DrawerHeaderHeight), 100d);
 
         public View ContentView { get => (View)GetValue(ContentViewProperty); set => SetValue(ContentViewProperty, value); }
         public View DrawerContentView { get => (View)GetValue(DrawerContentViewProperty); set => SetValue(DrawerContentViewProperty, value); }
-        public bool IsOpen { get => (bool)GetValue(IsOpenProperty); set => SetValue(IsOpenProperty, value); }
         public double DrawerHeaderHeight { get => (double)GetValue(DrawerHeaderHeightProperty); set => SetValue(DrawerHeaderHeightProperty, value); }
 
-        public void ToggleDrawer() => IsOpen = !IsOpen;
+        bool open;
+
+        public void ToggleDrawer() { open = !open; Rebuild(); }
 
         void Rebuild()
         {
             Children.Clear();
-            if (IsOpen && DrawerContentView != null) Children.Add(DrawerContentView);
+            if (open && DrawerContentView != null) Children.Add(DrawerContentView);
             if (ContentView != null) Children.Add(ContentView);
         }
 

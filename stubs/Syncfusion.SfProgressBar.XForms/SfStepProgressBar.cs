@@ -5,8 +5,8 @@ using Xamarin.Forms;
 namespace Syncfusion.XForms.ProgressBar
 {
     public enum StepStatus { NotStarted, InProgress, Completed }
-    public enum TitleAlignment { Start, Center, End }
-    public enum MarkerShapeType { Circle, Square }
+    public enum TitleAlignment { Start }
+    public enum MarkerShapeType { Circle }
     public enum MarkerContentType { None, Dot }
     public class NotStartedStepState { }
     public class InProgressStepState { }

@@ -19,22 +19,12 @@ namespace Syncfusion.SfRadialMenu.XForms
         public static readonly BindableProperty TextProperty = P<string>(nameof(Text));
         public static readonly BindableProperty FontIconTextProperty = P<string>(nameof(FontIconText));
         public static readonly BindableProperty IconFontFamilyProperty = P<string>(nameof(IconFontFamily));
-        public static readonly BindableProperty HasShadowProperty = P<bool>(nameof(HasShadow));
-        public static readonly BindableProperty NormalBackgroundColorProperty = P(nameof(NormalBackgroundColor), Color.Default);
-        public static readonly BindableProperty SelectedBackgroundColorProperty = P(nameof(SelectedBackgroundColor), Color.Default);
-        public static readonly BindableProperty ItemHeightProperty = P(nameof(ItemHeight), 50d);
-        public static readonly BindableProperty ItemWidthProperty = P(nameof(ItemWidth), 50d);
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string FontIconText { get => (string)GetValue(FontIconTextProperty); set => SetValue(FontIconTextProperty, value); }
         public string IconFontFamily { get => (string)GetValue(IconFontFamilyProperty); set => SetValue(IconFontFamilyProperty, value); }
-        public bool HasShadow { get => (bool)GetValue(HasShadowProperty); set => SetValue(HasShadowProperty, value); }
-        public Color NormalBackgroundColor { get => (Color)GetValue(NormalBackgroundColorProperty); set => SetValue(NormalBackgroundColorProperty, value); }
-        public Color SelectedBackgroundColor { get => (Color)GetValue(SelectedBackgroundColorProperty); set => SetValue(SelectedBackgroundColorProperty, value); }
-        public double ItemHeight { get => (double)GetValue(ItemHeightProperty); set => SetValue(ItemHeightProperty, value); }
-        public double ItemWidth { get => (double)GetValue(ItemWidthProperty); set => SetValue(ItemWidthProperty, value); }
 
         internal void RaiseTapped() => ItemTapped?.Invoke(this, new ItemTappedEventArgs());
     }
@@ -59,17 +49,16 @@ namespace Syncfusion.SfRadialMenu.XForms
 
         readonly StackLayout stack = new StackLayout { Spacing = 0 };
         ObservableCollection<SfRadialMenuItem> items;
+        bool open;
 
         public SfRadialMenu()
         {
             var center = new Button { Text = "Menu" };
-            center.Clicked += (s, e) => { if (IsOpen) Close(); else Show(); };
+            center.Clicked += (s, e) => { open = !open; Rebuild(); };
             stack.Children.Add(center);
             Content = stack;
             Items = new ObservableCollection<SfRadialMenuItem>();
         }
-
-        public bool IsOpen { get; private set; }
 
         // Replacing the collection (or changing it) rebuilds the shown items.
         public ObservableCollection<SfRadialMenuItem> Items
@@ -97,8 +86,7 @@ namespace Syncfusion.SfRadialMenu.XForms
         public View CenterButtonView { get => (View)GetValue(CenterButtonViewProperty); set => SetValue(CenterButtonViewProperty, value); }
         public View CenterButtonBackView { get => (View)GetValue(CenterButtonBackViewProperty); set => SetValue(CenterButtonBackViewProperty, value); }
 
-        public void Show() { IsOpen = true; Rebuild(); }
-        public void Close() { IsOpen = false; Rebuild(); }
+        public void Close() { open = false; Rebuild(); }
 
         void OnItemsChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => Rebuild();
 
@@ -106,7 +94,7 @@ namespace Syncfusion.SfRadialMenu.XForms
         void Rebuild()
         {
             while (stack.Children.Count > 1) stack.Children.RemoveAt(1);
-            if (!IsOpen) return;
+            if (!open) return;
             foreach (var item in items.ToList())
             {
                 var text = string.IsNullOrEmpty(item.Text) ? IconName(item.FontIconText) : item.Text;
