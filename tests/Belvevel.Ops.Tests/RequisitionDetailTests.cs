@@ -22,6 +22,7 @@ namespace Belvevel.Ops.Tests
         static Page Top => Application.Current.MainPage.Navigation.NavigationStack.Last();
         static string Steps(string text) => string.Join(",", Regex.Matches(text, @"\[(done|in progress|not started)\]").Select(m => m.Groups[1].Value));
         static string Record(string id, string key) => ServerHost.Records("requisitions").First(r => (string)r["Id"] == id)[key]?.ToString();
+        static int[] Payments(string id) => ServerHost.Records("payments").Where(p => (string)p["SourceId"] == id).Select(p => (int)p["PaymentType"]).ToArray();
         static string Glyph(string key) => (string)Application.Current.Resources[key];
         // The numbers of the items shown with this text, last first (tapping one shifts only those after it).
         static string[] Items(string text, string name) => Regex.Matches(text, @"\[(\d+)\] " + Regex.Escape(name)).Select(m => m.Groups[1].Value).Reverse().ToArray();
@@ -37,14 +38,24 @@ namespace Belvevel.Ops.Tests
             return screen;
         }
 
+        // Charges the requisition through its payment menu; the billing stand-in answers as paying.
+        static string Charge(TextScreen screen)
+        {
+            Stripe.StripeConfiguration.StripeClient = new StripeStandIn(paid: true);
+            screen.Do("tap Menu");
+            screen.Do("tap MoneyTransfer");
+            return screen.Do("ok");
+        }
+
+        static string Menu(string text) => string.Join(",", Regex.Matches(text.Substring(text.IndexOf("[ Menu ]") + 8), @"\[ (\w+) \]").Select(m => m.Groups[1].Value));
+
         [Fact]
         public void OpeningShowsNumberPartiesPricesStepsFilesAndPayments()
         {
-            var text = Open("r4").Render();
-            foreach (var shown in new[] { "RQ-1004", "Mei Chen", "Ward & Lyle LLP", "Helen Ward", "Price: 60.00", "Processing fee: 10.00", "Police Report Request", "Refund status: succeeded", "Credit status: succeeded" })
+            var text = Open("r5").Render();
+            foreach (var shown in new[] { "RQ-1005", "Marcus Cole", "Baxter Law", "Tom Baxter", "Price: 150.00", "Additional fee: 12.50", "OCF-1 Application for Accident Benefits", "Cheque Requisition", "Credit status: succeeded" })
                 Assert.Contains(shown, text);
-            Assert.Equal("done,done,in progress,not started", Steps(text));
-            Assert.True(text.IndexOf("Refund status") < text.IndexOf("Credit status"));   // newest first
+            Assert.Equal("done,done,done,done", Steps(text));
         }
 
         [Fact]
@@ -108,30 +119,52 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
-        public void PaidRunGoesFromSubmitToCompletedAndRefunds()
+        public void PaidRunGoesFromSubmitThroughAChargeToCompleted()
         {
             var screen = Open("r1");
             Stripe.StripeConfiguration.StripeClient = new StripeStandIn(paid: true);
-            foreach (var (menuItem, toast, steps) in new[] {
-                ("Next", RequisitionSubmittedSuccessfully, "done,in progress,not started,not started"),
-                ("Next", RequisitionProcessedSuccessfully, "done,done,in progress,not started"),
-                ("MoneyTransfer", PaymentProcessedSuccessfully, "done,done,in progress,not started"),
-                ("Next", RequisitionCompletedSuccessfully, "done,done,done,done") })
+            foreach (var (toast, steps) in new[] { (RequisitionSubmittedSuccessfully, "done,in progress,not started,not started"), (RequisitionProcessedSuccessfully, "done,done,in progress,not started") })
             {
                 screen.Do("tap Menu");
-                screen.Do("tap " + menuItem);
+                screen.Do("tap Next");
                 var text = screen.Do("ok");
                 Assert.Contains(toast, text);
                 Assert.Equal(steps, Steps(text));
             }
+            var charged = Charge(screen);
+            Assert.Contains(PaymentProcessedSuccessfully, charged);
+            Assert.Contains("Credit status: succeeded", charged);
+            screen.Do("tap Menu");
+            screen.Do("tap Next");
+            var completed = screen.Do("ok");
+            Assert.Contains(RequisitionCompletedSuccessfully, completed);
+            Assert.Equal("done,done,done,done", Steps(completed));
             Assert.Equal("3", Record("r1", "Status"));
+            Assert.Equal(new[] { 0 }, Payments("r1"));
+        }
 
+        [Fact]
+        public void OnlyTheNewestChargeIsRefundedAndAfterARefundChargingIsOfferedAgain()
+        {
+            var screen = Open("r3");
+            Assert.Equal("Next,MoneyTransfer", Menu(screen.Do("tap Menu")));
+            screen.Do("tap Menu");
+            Charge(screen);
+            // The latest payment is a charge: no charge offered, and its row can be refunded.
+            Assert.Equal("Next", Menu(screen.Do("tap Menu")));
             var swiped = screen.Do("tap Swipe");
+            Assert.Equal(2, Items(swiped, Glyph("Back")).Length);   // the host page's back button is one
             screen.Do("tap " + Items(swiped, Glyph("Back")).First());
             var refunded = screen.Do("ok");
             Assert.Contains(RefundProcessedSuccessfully, refunded);
-            Assert.Contains("Refund status: succeeded", refunded);
-            Assert.Equal(new[] { 0, 1 }, ServerHost.Records("payments").Where(p => (string)p["SourceId"] == "r1").Select(p => (int)p["PaymentType"]));
+            Assert.True(refunded.IndexOf("Refund status: succeeded") < refunded.IndexOf("Credit status: succeeded"));   // newest first
+            Assert.Equal(new[] { 0, 1 }, Payments("r3"));
+
+            Assert.Equal("Next,MoneyTransfer", Menu(screen.Do("tap Menu")));
+            var text = screen.Render();
+            foreach (var n in Items(text, "[ Swipe ]"))
+                text = screen.Do("tap " + n);
+            Assert.Single(Items(text, Glyph("Back")));
         }
 
         [Fact]
@@ -148,37 +181,24 @@ namespace Belvevel.Ops.Tests
         [InlineData("r2", "staff@belvevel.test", "staff123", "")]            // Submitted and Processing move on by admins only
         [InlineData("r2", "admin@belvevel.test", "admin123", "Next")]
         [InlineData("r3", "admin@belvevel.test", "admin123", "Next,MoneyTransfer")]   // no payment yet: charge offered
-        [InlineData("r4", "admin@belvevel.test", "admin123", "Next,MoneyTransfer")]   // the latest payment is a refund
-        [InlineData("r6", "admin@belvevel.test", "admin123", "Next")]        // the latest payment is a charge
         [InlineData("r5", "admin@belvevel.test", "admin123", "")]            // Completed: no menu
-        public void MenuFollowsStatusRoleAndPayments(string id, string email, string password, string items)
+        public void MenuFollowsStatusAndRole(string id, string email, string password, string items)
         {
-            var text = Open(id, email, password).Do("tap Menu");
-            var menu = text.Substring(text.IndexOf("[ Menu ]") + 8);
-            Assert.Equal(items, string.Join(",", Regex.Matches(menu, @"\[ (\w+) \]").Select(m => m.Groups[1].Value)));
+            Assert.Equal(items, Menu(Open(id, email, password).Do("tap Menu")));
         }
 
         [Fact]
-        public void CompletingNeedsAPayment()
+        public void CompletingNeedsAPaymentAndAnUnpaidChargeRecordsNothing()
         {
             var screen = Open("r3");
             screen.Do("tap Menu");
             Assert.Contains(NoPayment, screen.Do("tap Next"));
             screen.Do("ok");
             Assert.Equal("2", Record("r3", "Status"));
-        }
-
-        [Fact]
-        public void OnlyTheNewestChargeCanBeRefunded()
-        {
-            foreach (var (id, buttons) in new[] { ("r6", 1), ("r4", 0) })
-            {
-                var screen = Open(id);
-                var text = screen.Render();
-                foreach (var n in Items(text, "[ Swipe ]"))
-                    text = screen.Do("tap " + n);
-                Assert.Equal(buttons + 1, Items(text, Glyph("Back")).Length);   // the host page's back button is one
-            }
+            // The billing stand-in refuses the charge: an error alert, and no payment.
+            screen.Do("tap MoneyTransfer");
+            Assert.Contains("[alert] " + Properties.Resources.Error, screen.Do("ok"));
+            Assert.Empty(Payments("r3"));
         }
     }
 }
