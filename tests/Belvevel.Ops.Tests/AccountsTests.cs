@@ -3,10 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using System.Threading.Tasks;
-using Belvevel.Ops.AppLayout.Models;
-using Belvevel.Ops.AppLayout.Views;
-using Belvevel.Ops.Models;
+using System.Text.RegularExpressions;
 using Belvevel.Ops.Server;
 using Platform;
 using Xamarin.Forms;
@@ -42,7 +39,12 @@ namespace Belvevel.Ops.Tests
             Assert.Matches(@"\n\s+B\n(.*\n){1,8}\s+Baxter Law", text);
             Assert.DoesNotContain("Ward & Lyle LLP", text);
 
+            // Load more stops at the total; refresh starts again from the first page.
             Assert.Contains("Ward & Lyle LLP", screen.Do("tap Load more"));
+            Assert.DoesNotContain("[loading]", screen.Do("tap Load more"));
+            text = screen.Do("tap Refresh");
+            Assert.DoesNotContain("Ward & Lyle LLP", text);
+            Assert.Single(Regex.Matches(text, "Baxter Law"));
 
             text = screen.Do("tap Sorting");
             Assert.Contains("Ward & Lyle LLP", text);
@@ -52,7 +54,6 @@ namespace Belvevel.Ops.Tests
             text = screen.Do("type Search here lake");
             Assert.Contains("Lakeside Insurance", text);
             Assert.DoesNotContain("Maple Mutual", text);
-            Assert.Contains("Lakeside Insurance", screen.Do("tap Refresh"));
         }
 
         [Fact]
@@ -94,33 +95,11 @@ namespace Belvevel.Ops.Tests
             screen.Do("type Company name Acme Widgets");
             screen.Do("type Full name Ann Smith");
             var text = screen.Do("tap OK");
+            Assert.Equal(1, Depth);
             Assert.Contains("Acme Widgets", text);
             Assert.Matches(@"\n\s+A\n(.*\n){1,8}\s+Acme Widgets", text);
             Assert.Equal("Ann Smith", Account("Acme Widgets", "FullName"));
             Assert.Equal("true", Account("Acme Widgets", "Enabled"));
-        }
-
-        [Fact]
-        public void DrawerOpensTheNewAccountForm()
-        {
-            var screen = _app.SignIn();
-            Assert.Contains("== New Account ==", screen.Do("tap New Account"));
-            screen.Do("type Company name Zed Co");
-            screen.Do("tap OK");
-            Assert.Equal(1, Depth);
-            Assert.NotNull(Account("Zed Co", "Id"));
-        }
-
-        [Fact]
-        public void LoadMoreStopsAtTheTotalAndRefreshStartsOver()
-        {
-            var screen = Accounts();
-            screen.Do("tap Load more");
-            Assert.DoesNotContain("[loading]", screen.Do("tap Load more"));
-            var text = screen.Do("tap Refresh");
-            Assert.Contains("[loading]", text);
-            Assert.DoesNotContain("Ward & Lyle LLP", text);
-            Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, "Baxter Law"));
         }
 
         [Fact]
@@ -145,29 +124,6 @@ namespace Belvevel.Ops.Tests
             screen.Do("ok");
             Assert.Contains("[alert] " + Properties.Resources.Error, screen.Do("tap Baxter Law"));
             screen.Do("ok");
-            Assert.Equal(1, Depth);
-        }
-
-        [Fact]
-        public void PickListHandsTheTappedAccountToTheCaller()
-        {
-            var screen = _app.SignIn();
-            object picked = null;
-            bool close = false;
-            Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template
-            {
-                Name = Properties.Resources.AccountPickListPageTitle,
-                PageName = "Views.Catalog.AccountListPage",
-                IsPickList = true,
-                ItemSelected = item => { picked = item; return Task.FromResult(close); }
-            }));
-            screen.Do("");
-            screen.Do("tap Beacon Legal");
-            Assert.Equal("Beacon Legal", (picked as AccountBase)?.CompanyName);
-            Assert.Equal(2, Depth);
-            close = true;
-            screen.Do("tap Baxter Law");
-            Assert.Equal("Baxter Law", ((AccountBase)picked).CompanyName);
             Assert.Equal(1, Depth);
         }
     }

@@ -1,9 +1,5 @@
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading.Tasks;
-using Belvevel.Ops.AppLayout.Models;
-using Belvevel.Ops.AppLayout.Views;
-using Belvevel.Ops.Models;
 using Belvevel.Ops.Server;
 using Platform;
 using Xamarin.Forms;
@@ -26,29 +22,23 @@ namespace Belvevel.Ops.Tests
         }
 
         static string Glyph(string key) => (string)Application.Current.Resources[key];
+        static string Alert => "[alert] " + Properties.Resources.Error;
         static JsonObject Client(string id) => ServerHost.Records("clients").SingleOrDefault(r => (string)r["Id"] == id);
 
         [Fact]
-        public void ListShowsTheFirstPageByLetterLoadsMoreAndRefreshes()
+        public void ListShowsTheFirstPageByLetterLoadsMoreUpToTheCountAndRefreshes()
         {
-            var text = OpenClients().Render();
+            var screen = OpenClients();
+            var text = screen.Render();
             Assert.Contains("Amelie Dubois", text);
             Assert.Contains("Harper Quinn", text);
             Assert.DoesNotContain("Julien Lambert", text);
             Assert.Matches("(?m)^ +C$", text);
 
-            var screen = OpenClients();
             Assert.Contains("Julien Lambert", screen.Do("tap Load more"));
-            Assert.DoesNotContain("Julien Lambert", screen.Do("tap Refresh"));
-        }
-
-        [Fact]
-        public void PagingStopsOncePastTheCount()
-        {
-            var screen = OpenClients();
-            screen.Do("tap Load more");
             Assert.Contains("Sofia Garcia", screen.Do("tap Load more"));
             Assert.DoesNotContain("[loading]", screen.Do("tap Load more"));
+            Assert.DoesNotContain("Julien Lambert", screen.Do("tap Refresh"));
         }
 
         [Fact]
@@ -127,39 +117,23 @@ namespace Belvevel.Ops.Tests
         [Fact]
         public void FailuresAlertAndKeepThePage()
         {
-            // A nameless client is refused: the server's message shows and the page stays open.
+            // A nameless client is refused: an error shows, the page stays open and nothing is saved.
             var screen = OpenClients();
             screen.Do("tap Menu");
             screen.Do("tap " + new Views.Catalog.Styles()["Add"]);
-            Assert.Contains("A client needs a name.", screen.Do("tap OK"));
+            Assert.Contains(Alert, screen.Do("tap OK"));
             Assert.Contains("== " + Properties.Resources.NewClientPageTitle + " ==", screen.Do("ok"));
+            Assert.Equal(24, ServerHost.Records("clients").Count);
             screen.Do("back");
             screen.Do("ok");
 
             // A client removed elsewhere can be neither opened nor deleted.
             lock (Store.Gate) Store.Of("clients").RemoveAll(r => (string)r["Id"] == "c07");
-            Assert.Contains("[alert] Error: Not Found", screen.Do("tap Amelie Dubois"));
+            Assert.Contains(Alert, screen.Do("tap Amelie Dubois"));
             screen.Do("ok");
-            screen.Do("tap Swipe");
-            Assert.Contains("[alert] Error: Not Found", screen.Do("tap " + Glyph("Delete")));
-        }
-
-        [Fact]
-        public void PickListHandsTheTappedClientToTheCaller()
-        {
-            var screen = _app.SignIn();
-            object picked = null;
-            Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template
-            {
-                Name = Properties.Resources.ClientSelect,
-                PageName = "Views.Catalog.ClientListPage",
-                IsPickList = true,
-                ItemSelected = item => Task.FromResult((picked = item) != null)
-            }));
-            screen.Do("");
-            screen.Do("tap Anna Kowalski");
-            Assert.Equal("c14", (picked as ClientSearchResult)?.Id);
             Assert.Single(Application.Current.MainPage.Navigation.NavigationStack);
+            screen.Do("tap Swipe");
+            Assert.Contains(Alert, screen.Do("tap " + Glyph("Delete")));
         }
     }
 }

@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
-using Belvevel.Ops.AppLayout.Models;
-using Belvevel.Ops.AppLayout.Views;
-using Belvevel.Ops.Models;
+using System.Text.Json.Nodes;
 using Belvevel.Ops.Server;
-using Belvevel.Ops.Services;
 using Platform;
 using Xamarin.Forms;
 using Xunit;
@@ -12,40 +9,42 @@ using Xunit;
 namespace Belvevel.Ops.Tests
 {
     [Collection("app")]
-    public class FilesTests
+    public class FilesTests : IDisposable
     {
         readonly AppFixture _app;
         public FilesTests(AppFixture app) => _app = app;
+        public void Dispose() => Settings.ShowAllRequisitions = false;
 
         static string Pdf => (string)Application.Current.Resources["Pdf"];
         static string Approve => (string)new Views.Forms.Styles()["ApproveMyFile"];
 
-        // Opens a requisition's file as the requisition page's file tap does; change edits the load data first.
-        TextScreen Open(string requisitionId, string fileId, Action<MyFileLoadData> change = null)
+        // Opens the requisition from its Bookmarks row (every user's shown) and taps its one file;
+        // change first edits the server's records.
+        TextScreen Open(string number, string image, Action change = null)
         {
+            Settings.ShowAllRequisitions = true;
             var screen = _app.SignIn();
-            Device.BeginInvokeOnMainThread(async () =>
-            {
-                var requisition = await BelvevelRestService.Instance.GetRequisition(requisitionId);
-                var data = new MyFileLoadData
-                {
-                    MyFile = await BelvevelRestService.Instance.GetMyFile(fileId),
-                    DataDictionary = RequisitionDataDictionary.CreateDataDictionary(requisition),
-                    Client = requisition.Client
-                };
-                change?.Invoke(data);
-                await Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template { Name = data.MyFile.Name, PageName = "Views.Forms.MyFilePage", Model = data }));
-            });
-            screen.Do("");
+            lock (Store.Gate) change?.Invoke();
+            screen.Do("tap Bookmarks");
+            screen.Do("tap " + number);
+            screen.Do("tap image " + image);
             return screen;
         }
+
+        static JsonArray Fields(string fileId) => Store.Of("myfiles").Single(f => (string)f["Id"] == fileId)["CustomFields"].AsArray();
 
         static string Lines(string screen) => string.Join("|", screen.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
 
         [Fact]
         public void NewFileListsItsFieldsByOrderAndSaves()
         {
-            var screen = Open("r1", "f01", d => d.MyFile.CustomFields.Reverse());
+            var screen = Open("RQ-1001", "template_t1.png", () =>
+            {
+                var fields = Fields("f01");
+                var reversed = fields.Reverse().ToList();
+                fields.Clear();
+                reversed.ForEach(fields.Add);
+            });
             var text = screen.Render();
             Assert.True(text.IndexOf("Incident description") < text.IndexOf("Priority"));
             screen.Do("type Incident description Hit while parked");
@@ -56,35 +55,29 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
-        public void PdfShowsTheRequisitionAndFieldValues()
+        public void PdfMergesTheRequisitionAndTheFieldsOptionsAsFieldKey()
         {
-            var screen = Open("r1", "f01");
+            // A field named like a requisition key leaves the requisition's value in place.
+            var screen = Open("RQ-1001", "template_t1.png", () => Fields("f01")[0]["Name"] = "Requisition.Number");
             screen.Do("type Claim amount 900");
+            screen.Do("pick Priority High");
             var pdf = screen.Do("tap " + Pdf);
             Assert.Contains("== File Viewer ==", pdf);
             Assert.Contains("Requisition number: RQ-1001", pdf);
             Assert.Contains("Client: Nora Abbott (nora.abbott@example.com)", pdf);
             Assert.Contains("Prepared by: Jordan Lee", pdf);
             Assert.Contains("Claim amount: 900", pdf);
-        }
-
-        [Fact]
-        public void MergeTakesOptionsAsFieldKeyAndKeepsKeysAlreadyPresent()
-        {
-            MyFileLoadData data = null;
-            var screen = Open("r1", "f01", d => (data = d).DataDictionary["IncidentDescription"] = "From the requisition");
-            screen.Do("pick Priority High");
-            var pdf = screen.Do("tap " + Pdf);
             Assert.Contains("Priority: Low False, Medium False, High True", pdf);
-            Assert.Contains("Description: From the requisition", pdf);
-            // The field values go into a copy, never into the load data.
-            Assert.False(data.DataDictionary.ContainsKey("Priority.High"));
+            // The field values go into a copy, so the next merge takes the new choice.
+            screen.Do("back");
+            screen.Do("pick Priority Low");
+            Assert.Contains("Priority: Low True, Medium False, High False", screen.Do("tap " + Pdf));
         }
 
         [Fact]
         public void ApprovingASignedFileCompletesItAndMailsTheClient()
         {
-            var screen = Open("r2", "f02");
+            var screen = Open("RQ-1002", "template_t2.png");
             screen.Do("tap Menu");
             Assert.Contains("Complete this document?", screen.Do("tap " + Approve));
             var text = Lines(screen.Do("ok"));
@@ -101,7 +94,7 @@ namespace Belvevel.Ops.Tests
         [Fact]
         public void ApprovalNeedsConfirmationAndMailsOnlyAKnownClient()
         {
-            var screen = Open("r2", "f02", d => d.Client = null);
+            var screen = Open("RQ-1002", "template_t2.png", () => Store.Of("requisitions").Single(r => (string)r["Id"] == "r2")["ClientId"] = null);
             screen.Do("tap Menu");
             screen.Do("tap " + Approve);
             screen.Do("cancel");
@@ -116,14 +109,14 @@ namespace Belvevel.Ops.Tests
         [Fact]
         public void StatusStepsFollowTheFileStatus()
         {
-            var text = Lines(Open("r1", "f01").Render());
+            var text = Lines(Open("RQ-1001", "template_t1.png").Render());
             Assert.Contains("[in progress]|New|Created", text);
             Assert.Contains("[not started]|Signed|[not started]|Completed", text);
             Assert.Contains("Apply", text);
             Assert.DoesNotContain("[ Menu ]", text);
 
             // A signed file's step is marked again as it appears; saving gives way to approving.
-            text = Lines(Open("r2", "f02").Render());
+            text = Lines(Open("RQ-1002", "template_t2.png").Render());
             Assert.Contains("[done]|New|Created", text);
             Assert.Contains("[done]|Signed|Signed/Approved", text);
             Assert.Contains("[not started]|Completed", text);
@@ -142,24 +135,6 @@ namespace Belvevel.Ops.Tests
             text = screen.Do("type Search here Claim");
             Assert.Contains("Statement of Claim", text);
             Assert.DoesNotContain("Invoice", text);
-        }
-
-        [Fact]
-        public void PickListHandsOverTheTappedTemplate()
-        {
-            var screen = _app.SignIn();
-            object picked = null;
-            Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template
-            {
-                Name = "Pick a template",
-                PageName = "Views.Catalog.DocumentTemplateListPage",
-                IsPickList = true,
-                ItemSelected = async item => { picked = item; return true; }
-            })));
-            Assert.Contains("Pick a template", screen.Do(""));
-            var text = screen.Do("tap Statement of Claim");
-            Assert.Equal("t3", Assert.IsType<DocumentTemplate>(picked).Id);
-            Assert.DoesNotContain("Pick a template", text);
         }
     }
 }

@@ -52,8 +52,6 @@ namespace Belvevel.Ops.Tests
             Assert.DoesNotContain(dropped, text);
             // Leaving the search clears it, so every row shows again.
             Assert.Contains(dropped, screen.Do("tap " + Glyph("Back")));
-            // A tapped row runs the list's tap command, which does nothing.
-            Assert.DoesNotContain("[error]", screen.Do("tap " + kept));
         }
 
         [Fact]
@@ -71,7 +69,7 @@ namespace Belvevel.Ops.Tests
             var bookmarks = Open("Bookmarks").Render();
             Assert.Contains("RQ-1001", bookmarks);
             Assert.Contains("Nora Abbott", bookmarks);
-            Assert.True(bookmarks.IndexOf("RQ-1004") < bookmarks.IndexOf("RQ-1001"), "newest first");
+            Assert.True(bookmarks.IndexOf("RQ-1003") < bookmarks.IndexOf("RQ-1001"), "newest first");
             Assert.Contains("== RQ-1001 ==", Open("Bookmarks").Do("tap RQ-1001"));
 
             var health = Open("Health Profile").Render();

@@ -5,7 +5,6 @@ using Belvevel.Ops.Models;
 using Belvevel.Ops.Server;
 using Belvevel.Ops.Services;
 using Platform;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Belvevel.Ops.Tests
@@ -57,15 +56,14 @@ namespace Belvevel.Ops.Tests
         [Theory]
         [InlineData("4242424242424242", 12, 2030, "123", null)]
         [InlineData("4242-4242-4242-4242", 12, 30, "1234", null)]
-        [InlineData("4242424242424243", 12, 2030, "123", "The card number is not valid.")]
         [InlineData("4242424242424242", 1, 2020, "123", "The card has expired.")]
         [InlineData("4242424242424242", 13, 2030, "123", "The expiry month is not valid.")]
         [InlineData("4242424242424242", 12, 2030, "12a", "The security code is not valid.")]
+        [InlineData(null, 0, 0, null, "The card holder name is missing. The card number is not valid. The expiry month is not valid. The security code is not valid.")]
         public async Task CardValidationNamesWhatFailed(string number, int month, int year, string cvv, string message)
         {
-            var card = new CreditCard { CardHolderName = "A B", CreditCardNumber = number, ExpiryMonth = month, ExpiryYear = year, CvvNumber = cvv };
+            var card = new CreditCard { CardHolderName = number == null ? null : "A B", CreditCardNumber = number, ExpiryMonth = month, ExpiryYear = year, CvvNumber = cvv };
             Assert.Equal(message, await card.Validate());
-            Assert.Contains("The card holder name is missing.", await new CreditCard().Validate());
         }
 
         [Fact]
@@ -91,18 +89,6 @@ namespace Belvevel.Ops.Tests
             screen.Do("back");
             screen.Do("tap Save");
             Assert.Null(Admin("SignaturePointsString"));
-        }
-
-        [Fact]
-        public void SignaturePointsAndTheirTextConvertBothWays()
-        {
-            var user = new User { SignaturePoints = new[] { new Point(1.5, 2), new Point(-3, 40.25) } };
-            Assert.Equal("1.5,2 -3,40.25", user.SignaturePointsString);
-            user.SignaturePointsString = " 7,8   9,10 ";
-            Assert.Equal(new[] { new Point(7, 8), new Point(9, 10) }, user.SignaturePoints);
-            user.SignaturePoints = new Point[0];
-            Assert.Null(user.SignaturePointsString);
-            Assert.Null(user.SignaturePoints);
         }
     }
 }

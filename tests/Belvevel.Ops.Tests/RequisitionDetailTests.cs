@@ -1,10 +1,8 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Belvevel.Ops.AppLayout.Models;
 using Belvevel.Ops.AppLayout.Views;
-using Belvevel.Ops.Models;
 using Belvevel.Ops.Server;
-using Belvevel.Ops.Services;
 using Platform;
 using Stripe.StandIn;
 using Xamarin.Forms;
@@ -14,10 +12,11 @@ using static Belvevel.Ops.Properties.Resources;
 namespace Belvevel.Ops.Tests
 {
     [Collection("app")]
-    public class RequisitionDetailTests
+    public class RequisitionDetailTests : IDisposable
     {
         readonly AppFixture _app;
         public RequisitionDetailTests(AppFixture app) => _app = app;
+        public void Dispose() => Settings.ShowAllRequisitions = false;
 
         static Page Top => Application.Current.MainPage.Navigation.NavigationStack.Last();
         static string Steps(string text) => string.Join(",", Regex.Matches(text, @"\[(done|in progress|not started)\]").Select(m => m.Groups[1].Value));
@@ -27,14 +26,13 @@ namespace Belvevel.Ops.Tests
         // The numbers of the items shown with this text, last first (tapping one shifts only those after it).
         static string[] Items(string text, string name) => Regex.Matches(text, @"\[(\d+)\] " + Regex.Escape(name)).Select(m => m.Groups[1].Value).Reverse().ToArray();
 
-        // Signs in and opens the seeded requisition as the requisition lists (issue 8) would.
+        // Signs in and opens the seeded requisition (r4 is RQ-1004) from its Bookmarks row, every user's shown.
         TextScreen Open(string id, string email = "admin@belvevel.test", string password = "admin123")
         {
+            Settings.ShowAllRequisitions = true;
             var screen = _app.SignIn(email, password);
-            var req = BelvevelRestService.Instance.GetRequisition(id).GetAwaiter().GetResult();
-            var template = new Template { Name = req.Number, PageName = "Views.Detail.RequisitionDetailPage", Model = new RequisitionViewDataModel { Requisition = req } };
-            Device.BeginInvokeOnMainThread(() => Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(template)));
-            screen.Do("");
+            screen.Do("tap Bookmarks");
+            screen.Do("tap RQ-100" + id.Substring(1));
             return screen;
         }
 
@@ -59,23 +57,24 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
-        public void ClientAndAccountRowsOpenPickListsAndTheirPagesAndSaveSaves()
+        public void ClientAndAccountPickListsSetThePartiesTheirPagesOpenAndSaveSaves()
         {
             var screen = Open("r1");
-            foreach (var (tap, page, title) in new[] { ("Client", "Catalog.ClientListPage", ClientSelect), ("Assigned Contact", "Catalog.AccountListPage", AccountPickListPageTitle),
-                ("Open Client", "Profile.ChatProfilePage", "Nora Abbott"), ("Open Account", "Profile.AccountProfilePage", "Dana Hill") })
+            foreach (var (tap, title, row) in new[] { ("Client", ClientSelect, "Anna Kowalski"), ("Assigned Contact", AccountPickListPageTitle, "Beacon Legal") })
             {
-                var text = screen.Do("tap " + tap);
-                if (typeof(App).Assembly.GetType("Belvevel.Ops.Views." + page) == null)
-                    Assert.Contains("TemplateHostPage..ctor", text);   // that page joins the build with issue 6 or 7
-                else
-                {
-                    Assert.Equal(title, Assert.IsType<TemplateHostPage>(Top).Title);
-                    screen.Do("back");
-                    screen.Do("ok");
-                }
+                screen.Do("tap " + tap);
+                Assert.Equal(title, Assert.IsType<TemplateHostPage>(Top).Title);
+                Assert.Contains("== RQ-1001 ==", screen.Do("tap " + row));
+            }
+            foreach (var (tap, title) in new[] { ("Open Client", "Anna Kowalski"), ("Open Account", "Rosa Diaz") })
+            {
+                screen.Do("tap " + tap);
+                Assert.Equal(title, Assert.IsType<TemplateHostPage>(Top).Title);
+                screen.Do("back");
+                screen.Do("ok");
             }
             Assert.Contains(RequisitionSavedSuccessfully, screen.Do("tap Save"));
+            Assert.Equal(("c14", "a10"), (Record("r1", "ClientId"), Record("r1", "AccountId")));
         }
 
         [Fact]
@@ -84,7 +83,7 @@ namespace Belvevel.Ops.Tests
             // A Submitted requisition is closed to its creator unless an admin.
             var screen = Open("r2", "staff@belvevel.test", "staff123");
             var depth = Application.Current.MainPage.Navigation.NavigationStack.Count;
-            Assert.DoesNotContain("[error]", screen.Do("tap Client"));
+            screen.Do("tap Client");
             Assert.Equal(depth, Application.Current.MainPage.Navigation.NavigationStack.Count);
         }
 

@@ -86,39 +86,33 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
-        public void ACategoryTemplateOpensANewDraftThatOkSaves()
+        public void ATemplateOpensANewDraftThatOkSavesAndTheListReloadsWithIt()
         {
+            // A category offers only its templates; a list's Add offers every one.
             var screen = _app.SignIn("staff@belvevel.test", "staff123");
             var templates = screen.Do("tap Tort Claims");
             Assert.Contains("Statement of Claim", templates);
             Assert.DoesNotContain("OCF-1", templates);
+            screen.Do("back");
+            screen.Do("tap Requisitions");
+            screen.Do("tap Menu");
+            templates = screen.Do("tap " + Add);
+            Assert.Contains("OCF-1", templates);
+            Assert.Contains("Cheque Requisition", templates);
+
             screen.Do("tap CREATE");
             var model = (RequisitionViewDataModel)Hosted().Model;
             Assert.Equal("Views.Detail.RequisitionDetailPage", Hosted().PageName);
-            Assert.Equal(("t3", RequisitionStatus.Draft, (string)null), (model.Requisition.TemplateId, model.Requisition.Status, model.Requisition.Id));
-            Assert.Equal("Statement of Claim", model.MyFile.Name);
+            Assert.Equal(("t1", RequisitionStatus.Draft, (string)null), (model.Requisition.TemplateId, model.Requisition.Status, model.Requisition.Id));
+            Assert.Equal("OCF-1 Application for Accident Benefits", model.MyFile.Name);
             Assert.Contains("Discard your changes?", screen.Do("back"));
             screen.Do("cancel");
             Assert.Contains("Requisition saved.", screen.Do("tap OK"));
             var saved = ServerHost.Records("requisitions").Last();
-            Assert.Equal(("t3", "u2", 0), ((string)saved["TemplateId"], (string)saved["CreatedById"], (int)saved["Status"]));
+            Assert.Equal(("t1", "u2", 0), ((string)saved["TemplateId"], (string)saved["CreatedById"], (int)saved["Status"]));
             Assert.Contains(ServerHost.Records("myfiles"), f => (string)f["SourceId"] == (string)saved["Id"]);
-            screen.Do("back");
-            Assert.Contains((string)saved["Number"], screen.Do("tap Requisitions"));
-        }
-
-        [Fact]
-        public void AddOnAListStartsFromEveryTemplateAndTheListReloads()
-        {
-            var screen = Lists();
-            screen.Do("tap Menu");
-            var templates = screen.Do("tap " + Add);
-            Assert.Contains("OCF-1", templates);
-            Assert.Contains("Cheque Requisition", templates);
-            screen.Do("tap CREATE");
-            screen.Do("tap OK");
             var draft = screen.Do("back");
-            Assert.Contains("RQ-1007", draft);
+            Assert.Contains((string)saved["Number"], draft);
             Assert.Contains("RQ-1001", draft);
         }
 

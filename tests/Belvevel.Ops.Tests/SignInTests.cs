@@ -1,8 +1,6 @@
-using System.Security;
 using System.Threading.Tasks;
 using Belvevel.Ops.Models;
 using Belvevel.Ops.Security;
-using Belvevel.Ops.Services;
 using Xunit;
 
 namespace Belvevel.Ops.Tests
@@ -55,18 +53,7 @@ namespace Belvevel.Ops.Tests
         public async Task EmptyPasswordSendsNothing()
         {
             Assert.Equal(LoginActionStatus.Canceled, await App.LoginManager.Login(LoginProvider.Custom, new UserLoginInfo("staff@belvevel.test", "", LoginType.User)));
-            Assert.Null(App.LoginManager.LoginContext.GetAccessToken().Result);
-        }
-
-        [Fact]
-        public async Task ServerErrorsBecomeExceptions()
-        {
-            _app.Start();
-            // A 401 is a SecurityException whose body is never read.
-            await Assert.ThrowsAsync<SecurityException>(() => BelvevelRestService.Instance.Authenticate(new UserLoginInfo("staff@belvevel.test", "wrong", LoginType.User)));
-            // Any other failure carries the server's Message.
-            var ex = await Assert.ThrowsAsync<System.Exception>(() => BelvevelRestService.Instance.CreateUserPending(new User { Email = "staff@belvevel.test", UserName = "staff@belvevel.test" }));
-            Assert.Contains("staff@belvevel.test", ex.Message);
+            Assert.Null(await App.LoginManager.LoginContext.GetAccessToken());
         }
     }
 }

@@ -68,11 +68,13 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
-        public void AnEmailTheServerHoldsShowsItsMessage()
+        public void AnEmailTheServerHoldsIsRefusedAndTheFormKept()
         {
             var screen = Fill("staff@belvevel.test", "pw1234", "pw1234");
-            Assert.Contains("[alert] Error: An account with the e-mail 'staff@belvevel.test' already exists.", screen.Do("tap REGISTER"));
+            var before = Users;
+            Assert.Contains("[alert] " + Resources.Error, screen.Do("tap REGISTER"));
             Assert.Contains("REGISTER", screen.Do("ok"));
+            Assert.Equal(before, Users);
             Assert.Contains("LOG IN", screen.Do("tap Log In"));
         }
     }

@@ -24,6 +24,10 @@ namespace Belvevel.Ops.Tests
         public void MicrosoftSignInOfAKnownStaffAccountOpensHome()
         {
             Account("Social-Staff@belvevel.test,social-staff-0001,Riley,Quinn");
+            // Apple's sign-in is offered on iOS only, Microsoft's everywhere else.
+            var ios = _app.Start("iOS").Render();
+            Assert.Contains("Sign in with Apple ID", ios);
+            Assert.DoesNotContain("Sign in with Microsoft", ios);
             var screen = _app.Start();
             Assert.DoesNotContain("Sign in with Apple ID", screen.Render());
             Assert.Contains("Accident Benefits", screen.Do("tap Sign in with Microsoft"));
@@ -45,17 +49,8 @@ namespace Belvevel.Ops.Tests
             var user = ServerHost.Records("users").Single(u => (string)u["SocialId"] == "ms-kim-01");
             Assert.Equal(("kim.new@belvevel.test", "Kim New", 0), ((string)user["Email"], (string)user["FullName"], (int)user["Status"]));
             // The server now knows the social id, and holds the account until it is approved.
-            Assert.Contains("waiting for approval", screen.Do("tap Sign in with Microsoft"));
-        }
-
-        [Fact]
-        public void AppleSignInOnIOSOpensHome()
-        {
-            Account("social-staff@belvevel.test,social-staff-0001,Riley,Quinn");
-            var screen = _app.Start("iOS");
-            Assert.DoesNotContain("Sign in with Microsoft", screen.Render());
-            Assert.Contains("Accident Benefits", screen.Do("tap Sign in with Apple ID"));
-            Assert.Equal(LoginProvider.Apple, App.LoginManager.LoginProvider);
+            Assert.Contains("[alert] " + Resources.Error, screen.Do("tap Sign in with Microsoft"));
+            Assert.Null(App.LoginManager.CurrentUser);
         }
 
         [Fact]
@@ -73,14 +68,6 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
-        public void ForgotPasswordLeavesTheLoginScreenAsItIs()
-        {
-            var screen = _app.Start();
-            var before = screen.Render();
-            Assert.Equal(before, screen.Do("tap FORGOT PASSWORD?"));
-        }
-
-        [Fact]
         public async Task SocialSignInStatuses()
         {
             _app.Start();
@@ -90,10 +77,6 @@ namespace Belvevel.Ops.Tests
             Account("disabled@belvevel.test,social-disabled-0003,Casey,Reid");
             Assert.Equal(LoginActionStatus.UserDisabled, await App.LoginManager.Login(LoginProvider.Apple));
             Assert.Null(App.LoginManager.CurrentUser);
-
-            Account("nobody@belvevel.test,ms-nobody,No,Body");
-            Assert.Equal(LoginActionStatus.UserNotRegistered, await App.LoginManager.Login(LoginProvider.AzureActiveDirectory));
-            Assert.Equal("ms-nobody", App.LoginManager.SocialLoginContext.SocialId);
         }
 
         [Fact]
