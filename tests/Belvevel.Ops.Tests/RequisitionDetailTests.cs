@@ -187,6 +187,20 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
+        public void FieldsInADisabledListRefuseTyping()
+        {
+            // A Completed requisition's and a Signed file's fields are read-only; a Draft's and a New file's are not.
+            foreach (var (id, tap, readOnly) in new[] { ("r5", "Custom Fields", true), ("r1", "Custom Fields", false), ("r2", "image template_t2.png", true), ("r1", "image template_t1.png", false) })
+            {
+                var screen = Open(id);
+                screen.Do("tap " + tap);
+                var text = screen.Do("type Incident description Hit while parked");
+                Assert.Equal(readOnly, text.Contains("is disabled"));
+                Assert.Equal(!readOnly, text.Contains("Entry: Hit while parked"));
+            }
+        }
+
+        [Fact]
         public void CompletingNeedsAPaymentAndAnUnpaidChargeRecordsNothing()
         {
             var screen = Open("r3");
