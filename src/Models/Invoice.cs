@@ -63,10 +63,9 @@ namespace Belvevel.Ops.Models
         public Decimal ProcessingFeeTotal => this.ProcessingFee + this.ProcessingFeeHST;
 
         /// <summary>
-        /// Amount of the first line item only; throws NullReferenceException when LineItems is
-        /// empty.
+        /// Amount of the first line item only; zero when LineItems is empty.
         /// </summary>
-        public Decimal ChequePrice => this.LineItems.FirstOrDefault().Amount;
+        public Decimal ChequePrice => this.LineItems.FirstOrDefault()?.Amount ?? 0M;
 
         /// <summary>
         /// Sum of line amounts, each already rounded to cents; zero for an empty invoice.

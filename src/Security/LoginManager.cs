@@ -54,6 +54,11 @@ namespace Belvevel.Ops.Security
                         if (LoginContext.IsCompleted)
                         {
                             var user = await _belvevelRestService.GetUser();
+                            if (user == null)
+                            {
+                                _loginActionStatus = LoginActionStatus.UserNotRegistered;
+                                return _loginActionStatus;
+                            }
                             if (!user.Enabled)
                             {
                                 _loginActionStatus = LoginActionStatus.UserDisabled;
@@ -63,6 +68,10 @@ namespace Belvevel.Ops.Security
                             CurrentUser = user;
                             
                             _loginActionStatus = LoginActionStatus.Success;
+                        }
+                        else
+                        {
+                            _loginActionStatus = LoginActionStatus.Canceled;
                         }
                     }
                     catch (SecurityException)
@@ -127,6 +136,10 @@ namespace Belvevel.Ops.Security
                             _loginActionStatus = LoginActionStatus.Success;
                         }
                     }
+                    else
+                    {
+                        _loginActionStatus = LoginActionStatus.Canceled;
+                    }
                 }
             }
             else if (loginInfo != null && loginInfo.IsNotEmpty())
@@ -134,18 +147,18 @@ namespace Belvevel.Ops.Security
                 await LoginContext.Login(loginInfo);
                 if (LoginContext.IsCompleted)
                 {
-                    var user = await _belvevelRestService.GetUser();
-                    if (user == null)
+                    var client = await _belvevelRestService.GetClient();
+                    if (client == null)
                     {
                         _loginActionStatus = LoginActionStatus.UserNotRegistered;
                     }
-                    else if (!user.Enabled)
+                    else if (!client.Enabled)
                     {
                         _loginActionStatus = LoginActionStatus.UserDisabled;
                     }
                     else
                     {
-                        CurrentUser = user;
+                        CurrentClient = client;
                         _loginActionStatus = LoginActionStatus.Success;
                     }
                 }

@@ -21,8 +21,8 @@ namespace Syncfusion.DocIO.DLS
 
         public WordDocument(Stream stream, FormatType type)
         {
+            // Reads the document from where the stream stands.
             var copy = new MemoryStream();
-            stream.Position = 0;
             stream.CopyTo(copy);
             Package = WordprocessingDocument.Open(copy, true);
             MailMerge = new MailMerge(this);

@@ -55,6 +55,13 @@ namespace Belvevel.Ops.Tests
         }
 
         [Fact]
+        public void AChequeOpensFromAnInvoiceThatHasNoLinesYet()
+        {
+            var screen = Open("RQ-1005", "template_t6.png", () => Store.Of("invoices").Single(i => (string)i["Id"] == "inv1")["LineItems"] = new JsonArray());
+            Assert.Contains("== Cheque Requisition ==", screen.Render());
+        }
+
+        [Fact]
         public void PdfMergesTheRequisitionAndTheFieldsOptionsAsFieldKey()
         {
             // A field named like a requisition key leaves the requisition's value in place.

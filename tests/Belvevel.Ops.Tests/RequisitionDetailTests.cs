@@ -26,11 +26,13 @@ namespace Belvevel.Ops.Tests
         // The numbers of the items shown with this text, last first (tapping one shifts only those after it).
         static string[] Items(string text, string name) => Regex.Matches(text, @"\[(\d+)\] " + Regex.Escape(name)).Select(m => m.Groups[1].Value).Reverse().ToArray();
 
-        // Signs in and opens the seeded requisition (r4 is RQ-1004) from its Bookmarks row, every user's shown.
-        TextScreen Open(string id, string email = "admin@belvevel.test", string password = "admin123")
+        // Signs in and opens the seeded requisition (r4 is RQ-1004) from its Bookmarks row, every user's shown;
+        // change first edits the server's records.
+        TextScreen Open(string id, string email = "admin@belvevel.test", string password = "admin123", Action change = null)
         {
             Settings.ShowAllRequisitions = true;
             var screen = _app.SignIn(email, password);
+            lock (Store.Gate) change?.Invoke();
             screen.Do("tap Bookmarks");
             screen.Do("tap RQ-100" + id.Substring(1));
             return screen;
@@ -54,6 +56,10 @@ namespace Belvevel.Ops.Tests
             foreach (var shown in new[] { "RQ-1005", "Marcus Cole", "Baxter Law", "Tom Baxter", "Price: 150.00", "Additional fee: 12.50", "OCF-1 Application for Accident Benefits", "Cheque Requisition", "Credit status: succeeded" })
                 Assert.Contains(shown, text);
             Assert.Equal("done,done,done,done", Steps(text));
+
+            // Payments the app cannot read are an error, not an empty history.
+            var failed = Open("r5", change: () => Store.Of("payments")[0]["Amount"] = "unknown");
+            Assert.Contains("[alert] " + Error, failed.Render());
         }
 
         [Fact]
@@ -198,6 +204,12 @@ namespace Belvevel.Ops.Tests
                 Assert.Equal(readOnly, text.Contains("is disabled"));
                 Assert.Equal(!readOnly, text.Contains("Entry: Hit while parked"));
             }
+
+            // A field marked read-only in an open requisition shows disabled, whatever its kind.
+            var fields = Open("r1", change: () => Store.Of("requisitions").First(r => (string)r["Id"] == "r1")["CustomFields"].AsArray()
+                .ToList().ForEach(c => c["IsReadOnly"] = true)).Do("tap Custom Fields");
+            foreach (var shown in new[] { "Date: 2025-03-14 (disabled)", "(o) Yes (disabled)", "High  (Low | Medium | High) (disabled)" })
+                Assert.Contains(shown, fields);
         }
 
         [Fact]

@@ -55,5 +55,13 @@ namespace Belvevel.Ops.Tests
             Assert.Equal(LoginActionStatus.Canceled, await App.LoginManager.Login(LoginProvider.Custom, new UserLoginInfo("staff@belvevel.test", "", LoginType.User)));
             Assert.Null(await App.LoginManager.LoginContext.GetAccessToken());
         }
+
+        [Fact]
+        public async Task AClientSignInLoadsTheClient()
+        {
+            _app.Start();
+            Assert.Equal(LoginActionStatus.Success, await App.LoginManager.LoginClient(LoginProvider.Custom, new UserLoginInfo("priya.patel@example.com", "apple-client-0002", LoginType.Client)));
+            Assert.Equal("c19", App.LoginManager.CurrentClient.Id);
+        }
     }
 }

@@ -77,6 +77,13 @@ namespace Belvevel.Ops.Tests
             Account("disabled@belvevel.test,social-disabled-0003,Casey,Reid");
             Assert.Equal(LoginActionStatus.UserDisabled, await App.LoginManager.Login(LoginProvider.Apple));
             Assert.Null(App.LoginManager.CurrentUser);
+
+            // A client's account is no staff user; an Apple account that shares no e-mail signs no one in.
+            Account("priya.patel@example.com,apple-client-0002,Priya,Patel");
+            Assert.Equal(LoginActionStatus.UserNotRegistered, await App.LoginManager.Login(LoginProvider.AzureActiveDirectory));
+            Account(",apple-0042,Sam,Lee");
+            Assert.Equal(LoginActionStatus.Canceled, await App.LoginManager.Login(LoginProvider.Apple));
+            Assert.Null(App.LoginManager.CurrentUser);
         }
 
         [Fact]

@@ -358,6 +358,7 @@ namespace Belvevel.Ops.ViewModels.Catalog
             {
                 return;
             }
+            IsBusy = true;
 
             try
             {

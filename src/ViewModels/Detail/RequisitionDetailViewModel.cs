@@ -863,8 +863,9 @@ namespace Belvevel.Ops.ViewModels.Detail
                 // payment.
                 ReloadRadialMenuItems();
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                await App.DisplayAlert(Resources.Error, exc.Message, Resources.OK);
             }
         }
 

@@ -398,6 +398,8 @@ namespace Belvevel.Ops.ViewModels.Forms
                 // The output is always Docx, whatever format FormatType.Automatic detected for the
                 // template.
                 wordDocument.Save(memoryStream, Syncfusion.DocIO.FormatType.Docx);
+                // The next step reads the document from the start.
+                memoryStream.Position = 0;
 
                 return memoryStream;
             }

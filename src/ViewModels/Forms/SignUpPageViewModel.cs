@@ -40,10 +40,9 @@ namespace Belvevel.Ops.ViewModels.Forms
 
             LoginCommand = new Command(async (obj) => await LoginClicked(obj));
             SignUpCommand = new Command(async (obj) => await SignUpClicked(obj), CanExecuteSignUpCommand);
-            // Sign-up starts disabled. It becomes enabled only when the Email, FirstName or
-            // LastName setter runs and finds all three valid; the prefill above does not trigger
-            // that check.
-            IsReadOnly = true;
+            // Sign-up starts enabled only when the prefilled names and email are valid; the Email,
+            // FirstName and LastName setters check again on each edit.
+            IsReadOnly = IsViewInvalid;
         }
         #endregion
 

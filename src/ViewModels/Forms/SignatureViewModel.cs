@@ -86,9 +86,8 @@ namespace Belvevel.Ops.ViewModels.Forms
         {
             set
             {
-                // Stored as an array copy of the incoming points. A null value throws from
-                // ToArray.
-                _signatureModel.SignaturePoints = value.ToArray();
+                // Stored as an array copy of the incoming points; a null value clears them.
+                _signatureModel.SignaturePoints = value?.ToArray();
                 OnPropertyChanged(nameof(CurrentSignature));
             }
             get

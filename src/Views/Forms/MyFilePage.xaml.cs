@@ -19,8 +19,8 @@ namespace Belvevel.Ops.Views.Forms
             BindingContext = _viewModel = model != null ? new MyFileViewModel(model) : null;
 
             // Checked once at construction, so the footer stays removed even if saving becomes
-            // allowed later.
-            if (!_viewModel.SaveCommand.CanExecute(null))
+            // allowed later. With no model there is no view model, and the footer stays.
+            if (_viewModel != null && !_viewModel.SaveCommand.CanExecute(null))
             {
                 listView.FooterTemplate = null;
             }
@@ -51,7 +51,7 @@ namespace Belvevel.Ops.Views.Forms
             base.OnAppearing();
             // Runs on every appearance, not only the first, so status tracking reloads whenever
             // the page is shown again.
-            _viewModel.ReloadStatusTrackingCommand.Execute(null);
+            _viewModel?.ReloadStatusTrackingCommand.Execute(null);
         }
 
         void OnApproveMyFileRadialMenuItemTapped(object sender, Syncfusion.SfRadialMenu.XForms.ItemTappedEventArgs e)

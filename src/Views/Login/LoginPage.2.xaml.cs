@@ -180,7 +180,7 @@ namespace Belvevel.Ops.Views.Login
                 Text = "LOG IN"
             };
             loginButton.SetBinding(SfButton.CommandProperty, "LoginCommand");
-            Grid.SetRow(loginButton, 5);
+            Grid.SetRow(loginButton, 6);
             formGrid.Children.Add(loginButton);
 
             contentLayout.Children.Add(formGrid);

@@ -29,6 +29,7 @@ namespace Belvevel.Ops.Views.Navigation
 
         void SearchButton_Clicked(object sender, System.EventArgs e)
         {
+            SearchButton.IsVisible = false;
             Search.IsVisible = true;
             Title.IsVisible = false;
 

@@ -17,9 +17,9 @@ namespace Belvevel.Ops.Views.Templates
 		/// IsReadOnly=true: this feature will set the field to IsReadOnly. so that user can't enter the text from mobile device.
 		/// IsReadOnly=false: this feature will set the field to editable. So that User can enter the text in Mobile device.
 		/// </summary>
-		public float IsReadOnly
+		public bool IsReadOnly
         {
-            get { return (float)GetValue(IsReadOnlyProperty); }
+            get { return (bool)GetValue(IsReadOnlyProperty); }
             set { SetValue(IsReadOnlyProperty, value); }
         }
 
@@ -65,7 +65,9 @@ namespace Belvevel.Ops.Views.Templates
 
         static void OnIsReadOnlyPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            (bindable as Controls.BorderlessEntry).IsReadOnly =(bool)newValue;
+            var template = bindable as CheckBoxEntryTemplate;
+            if (template?.radioGroup != null)
+                template.radioGroup.IsEnabled = !(bool)newValue;
         }
     }
 }

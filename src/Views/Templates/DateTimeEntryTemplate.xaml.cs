@@ -31,7 +31,7 @@ namespace Belvevel.Ops.Views.Templates
             // Skips the update when the bindable is another type or the picker field is not yet
             // assigned.
             if (template?.calendarDatePicker != null)
-                template.calendarDatePicker.IsEnabled = (bool)newValue;
+                template.calendarDatePicker.IsEnabled = !(bool)newValue;
         }
     }
 }

@@ -16,9 +16,9 @@ namespace Belvevel.Ops.Views.Templates
         public static readonly BindableProperty IsReadOnlyProperty = BindableProperty.Create(
            nameof(IsReadOnly), typeof(bool), typeof(DropDownEntryTemplate), false, propertyChanged: OnIsReadOnlyPropertyChanged);
 
-            public float IsReadOnly
+            public bool IsReadOnly
         {
-            get { return (float)GetValue(IsReadOnlyProperty); }
+            get { return (bool)GetValue(IsReadOnlyProperty); }
             set { SetValue(IsReadOnlyProperty, value); }
         }
 
@@ -38,7 +38,9 @@ namespace Belvevel.Ops.Views.Templates
 
         private static void OnIsReadOnlyPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            (bindable as Controls.BorderlessEntry).IsReadOnly = (bool)newValue;
+            var template = bindable as DropDownEntryTemplate;
+            if (template?.picker != null)
+                template.picker.IsEnabled = !(bool)newValue;
         }
     }
 }
