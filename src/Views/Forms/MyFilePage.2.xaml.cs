@@ -12,22 +12,12 @@ using Syncfusion.ListView.XForms;
 namespace Belvevel.Ops.Views.Forms
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
+    /// <summary>
+    /// Code-behind page for the XAML layout; the ViewPdfButtonClicked and
+    /// OnApproveMyFileRadialMenuItemTapped handlers the markup references must exist in the
+    /// partial class. Its constructor is MyFilePage.4's.
+    /// </summary>
     public partial class MyFilePage : ContentPage
     {
-        #region Constructor
-
-        /// <summary>
-        /// Code-behind page for the XAML layout; the ViewPdfButtonClicked and
-        /// OnApproveMyFileRadialMenuItemTapped handlers the markup references must exist in the
-        /// partial class.
-        /// </summary>
-        public MyFilePage()
-        {
-            // Must run before touching named elements such as listView or radialMenu, which stay
-            // null until the XAML loads.
-            InitializeComponent();
-        }
-
-        #endregion
     }
 }
