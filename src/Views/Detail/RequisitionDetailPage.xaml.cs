@@ -4,6 +4,13 @@ using Belvevel.Ops.Models;
 using Belvevel.Ops.ViewModels.Detail;
 using Syncfusion.SfRadialMenu.XForms;
 using Syncfusion.ListView.XForms;
+using Belvevel.Ops.Controls;
+using Belvevel.Ops.Interfaces;
+using Belvevel.Ops.ViewModels;
+using Belvevel.Ops.Views;
+using Syncfusion.XForms;
+using Syncfusion.SfNavigationDrawer.XForms;
+using Syncfusion.DataSource;
 
 namespace Belvevel.Ops.Views.Detail
 {

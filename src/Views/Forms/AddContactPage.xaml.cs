@@ -1,7 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace Belvevel.Ops .Views .Forms
+namespace Belvevel.Ops.Views.Forms
 {
 
 	[XamlCompilation(XamlCompilationOptions.Compile)]
@@ -20,7 +20,7 @@ namespace Belvevel.Ops .Views .Forms
 		{
 			// The layout has to load first, because the names looked up below only exist once it
 			// has been built on this page.
-			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::Belvevel.Ops .Views .Forms.AddContactPage));
+			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::Belvevel.Ops.Views.Forms.AddContactPage));
 			// Each name string must match the layout exactly, or that control's field will not be
 			// bound.
 			TitlePicker = this.FindByName<global::Syncfusion.XForms.ComboBox.SfComboBox>("TitlePicker");

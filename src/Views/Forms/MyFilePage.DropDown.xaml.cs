@@ -15,7 +15,7 @@ namespace Belvevel.Ops.Views.Forms
     /// <summary>
     /// Code-behind page for the XAML layout; the ViewPdfButtonClicked and
     /// OnApproveMyFileRadialMenuItemTapped handlers the markup references must exist in the
-    /// partial class. Its constructor is MyFilePage.4's.
+    /// partial class. Its constructor is MyFilePage.DropDownEntry's.
     /// </summary>
     public partial class MyFilePage : ContentPage
     {
