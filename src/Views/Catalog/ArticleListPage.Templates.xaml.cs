@@ -6,28 +6,28 @@ namespace Belvevel.Ops.Views.Catalog {
 		private sealed partial class GroupHeaderTemplateLoader {
 			
 			internal object LoadDataTemplate() {
-				Label fc = new Label();
-				fc.SetBinding(Label.TextProperty, "Key");
-				fc.FontSize = 16D;
-				fc.Margin = new Thickness(16D, 8D);
+				Label headerLabel = new Label();
+				headerLabel.SetBinding(Label.TextProperty, "Key");
+				headerLabel.FontSize = 16D;
+				headerLabel.Margin = new Thickness(16D, 8D);
 				// The font is resolved once, when the row is built, so later resource changes
 				// don't reach it; a missing key yields null and the default font.
-				fc.FontFamily = FindResource("Montserrat-Medium") as string;
+				headerLabel.FontFamily = FindResource("Montserrat-Medium") as string;
 				// Colours use dynamic resources so rows follow theme changes at runtime.
-				fc.SetDynamicResource(Label.TextColorProperty, "Gray-900");
-				fc.VerticalOptions = LayoutOptions.Center;
-				fc.HorizontalOptions = LayoutOptions.Start;
+				headerLabel.SetDynamicResource(Label.TextColorProperty, "Gray-900");
+				headerLabel.VerticalOptions = LayoutOptions.Center;
+				headerLabel.HorizontalOptions = LayoutOptions.Start;
 
-				StackLayout eb = new StackLayout();
-				eb.Spacing = 0D;
-				eb.Orientation = StackOrientation.Horizontal;
-				eb.HeightRequest = 40D;
-				eb.SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-100");
-				eb.Children.Add(fc);
+				StackLayout headerLayout = new StackLayout();
+				headerLayout.Spacing = 0D;
+				headerLayout.Orientation = StackOrientation.Horizontal;
+				headerLayout.HeightRequest = 40D;
+				headerLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-100");
+				headerLayout.Children.Add(headerLabel);
 
-				ViewCell e = new ViewCell();
-				e.View = eb;
-				return e;
+				ViewCell viewCell = new ViewCell();
+				viewCell.View = headerLayout;
+				return viewCell;
 			}
 			
 			/// <summary>

@@ -24,42 +24,42 @@ namespace Belvevel.Ops.Views.Chat
 
                     // The 30-unit radius rounds only the left corners, so the strip's straight
                     // right edge meets the row.
-                    var main = new SfBorder() { Margin = new Thickness(0, 8), BorderColor = (Color)FindResource("Transparent"), BorderWidth = 0, CornerRadius = new Thickness(30, 0, 0, 30) };
-                    main.SetDynamicResource(SfBorder.BackgroundColorProperty, "PrimaryColor");
+                    var swipeBorder = new SfBorder() { Margin = new Thickness(0, 8), BorderColor = (Color)FindResource("Transparent"), BorderWidth = 0, CornerRadius = new Thickness(30, 0, 0, 30) };
+                    swipeBorder.SetDynamicResource(SfBorder.BackgroundColorProperty, "PrimaryColor");
                     var layout = new Grid();
                     var overlay = new SfGradientView() { Style = (Style)FindResource("GradientViewStyle") };
                     var grid = new Grid() { Padding = new Thickness(15, 0), ColumnSpacing = 14, VerticalOptions = LayoutOptions.Center };
 
-                    var call = new SfButton { Style = (Style)FindResource("SwipeTemplateBorderStyle") };
-                    call.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.MakeVoiceCallCommand", source: listView));
-                    call.Content = new Label { Text = (string)FindResource("PhoneFill"), Style = (Style)FindResource("SwipeTemplateButtonStyle") };
+                    var voiceCallButton = new SfButton { Style = (Style)FindResource("SwipeTemplateBorderStyle") };
+                    voiceCallButton.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.MakeVoiceCallCommand", source: listView));
+                    voiceCallButton.Content = new Label { Text = (string)FindResource("PhoneFill"), Style = (Style)FindResource("SwipeTemplateButtonStyle") };
 
-                    var videocall = new SfButton { Style = (Style)FindResource("SwipeTemplateBorderStyle") };
-                    videocall.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.MakeVideoCallCommand", source: listView));
-                    videocall.Content = new Label { Text = (string)FindResource("Video"), Style = (Style)FindResource("SwipeTemplateButtonStyle") };
+                    var videoCallButton = new SfButton { Style = (Style)FindResource("SwipeTemplateBorderStyle") };
+                    videoCallButton.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.MakeVideoCallCommand", source: listView));
+                    videoCallButton.Content = new Label { Text = (string)FindResource("Video"), Style = (Style)FindResource("SwipeTemplateButtonStyle") };
 
-                    var settings = new SfButton { Style = (Style)FindResource("SwipeTemplateBorderStyle") };
-                    settings.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.ShowSettingsCommand", source: listView));
-                    settings.Content = new Label { Text = (string)FindResource("Settings"), Style = (Style)FindResource("SwipeTemplateButtonStyle") };
+                    var settingsButton = new SfButton { Style = (Style)FindResource("SwipeTemplateBorderStyle") };
+                    settingsButton.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.ShowSettingsCommand", source: listView));
+                    settingsButton.Content = new Label { Text = (string)FindResource("Settings"), Style = (Style)FindResource("SwipeTemplateButtonStyle") };
 
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
                     // A single Auto row keeps the buttons at their own height, centred vertically
                     // by the grid's options.
-                    grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
+                    grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                     // Voice call stays in the default column 0, giving the order call, video,
                     // settings from left to right.
-                    Grid.SetColumn(videocall, 1);
-                    Grid.SetColumn(settings, 2);
-                    grid.Children.Add(call);
-                    grid.Children.Add(videocall);
-                    grid.Children.Add(settings);
+                    Grid.SetColumn(videoCallButton, 1);
+                    Grid.SetColumn(settingsButton, 2);
+                    grid.Children.Add(voiceCallButton);
+                    grid.Children.Add(videoCallButton);
+                    grid.Children.Add(settingsButton);
                     // The gradient overlay is added first so it draws beneath the button grid.
                     layout.Children.Add(overlay);
                     layout.Children.Add(grid);
-                    main.Content = layout;
-                    return main;
+                    swipeBorder.Content = layout;
+                    return swipeBorder;
                 });
             }
         }

@@ -7,11 +7,11 @@ namespace Belvevel.Ops.Views.Detail
         #region Methods
 
         /// <summary>
-        /// Builds one requisition row in code; each call returns a new cell, so rows share no view
+        /// Builds one payment row in code; each call returns a new cell, so rows share no view
         /// instances. Bound paths (UserName, BackgroundColor, Description, Detail, TaskID, Time)
         /// must exist on the row item or the fields stay empty.
         /// </summary>
-        private static ViewCell LoadRequisitionTemplate()
+        private static ViewCell LoadPaymentTemplate()
         {
             ViewCell viewCell = new ViewCell();
             Grid grid = new Grid();

@@ -8,7 +8,7 @@ namespace Belvevel.Ops.Views.Detail
 {
     public partial class RequisitionDetailPage : ContentPage
     {
-        private object LoadDataTemplate()
+        private object LoadRefundSwipeTemplate()
         {
             var swipeButton = new SfButton
             {
@@ -52,13 +52,13 @@ namespace Belvevel.Ops.Views.Detail
                             VerticalOptions = LayoutOptions.Center,
                             ColumnDefinitions =
                             {
-                                new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
-                                new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
-                                new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
+                                new ColumnDefinition { Width = GridLength.Auto},
+                                new ColumnDefinition { Width = GridLength.Auto},
+                                new ColumnDefinition { Width = GridLength.Auto},
                             },
                             RowDefinitions =
                             {
-                                new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
+                                new RowDefinition { Height = GridLength.Auto},
                             },
                             Children =
                             {

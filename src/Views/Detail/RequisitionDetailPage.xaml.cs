@@ -23,8 +23,8 @@ namespace Belvevel.Ops.Views.Detail
 		{
 			InitializeComponent();
             // The payment history's rows and their refund swipe view are built in code.
-            paymentList.ItemTemplate = new DataTemplate(LoadRequisitionTemplate);
-            paymentList.RightSwipeTemplate = new DataTemplate(LoadDataTemplate);
+            paymentList.ItemTemplate = new DataTemplate(LoadPaymentTemplate);
+            paymentList.RightSwipeTemplate = new DataTemplate(LoadRefundSwipeTemplate);
 
             // Only a RequisitionViewDataModel gets a reference back to this page; other model
             // types pass to the view model unchanged.

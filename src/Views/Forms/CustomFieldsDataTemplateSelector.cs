@@ -22,35 +22,35 @@ namespace Belvevel.Ops.Views.Forms
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
             // Any data type not matched below keeps this plain text template.
-            DataTemplate _DataTemplate = TextEntryTemplate;
+            DataTemplate template = TextEntryTemplate;
             // The item must be a CustomField: any other type throws InvalidCastException here, and
             // a null item throws NullReferenceException when DataType is read.
-            var _CustomField = (CustomField)item;
+            var customField = (CustomField)item;
 
-            switch (_CustomField.DataType)
+            switch (customField.DataType)
             {
                 // Date and DateTime share one template.
                 case DataType.Date:
                 case DataType.DateTime:
-                    _DataTemplate = DateTimeEntryTemplate;
+                    template = DateTimeEntryTemplate;
                     break;
                 case DataType.Decimal:
-                    _DataTemplate = DecimalEntryTemplate;
+                    template = DecimalEntryTemplate;
                     break;
                 case DataType.Currency:
-                    _DataTemplate = DecimalEntryTemplate;
+                    template = DecimalEntryTemplate;
                     break;
                 case DataType.Boolean:
-                    _DataTemplate = CheckboxEntryTemplate;
+                    template = CheckboxEntryTemplate;
                     break;
                 // Single and multi-select lists share one template.
                 case DataType.DropDown:
                 case DataType.MultiSelectDropDown:
-                    _DataTemplate = DropDownEntryTemplate;
+                    template = DropDownEntryTemplate;
                     break;
             }
 
-            return _DataTemplate;
+            return template;
         }
     }
 }

@@ -29,21 +29,19 @@ namespace Belvevel.Ops.Views.Templates
 			// The choice is set on each binding context change, because one template instance can
 			// be shown for different fields.
 			this.BindingContextChanged += OnBindingContextChanged;
-            radioGroup.CheckedChanged += RadioGroupCheckedChanged; ;
+            radioGroup.CheckedChanged += RadioGroupCheckedChanged;
         }
 
         void RadioGroupCheckedChanged(object sender, Syncfusion.XForms.Buttons.CheckedChangedEventArgs e)
         {
-            var test = e.CurrentItem;
             var customField = BindingContext as CustomField;
             // The button's own text is stored, so the field holds "Yes" or "No", which the check
             // on load reads back as the same choice.
-            customField.Value = test.Text;
+            customField.Value = e.CurrentItem.Text;
         }
 
         void OnBindingContextChanged(object sender, EventArgs e)
 		{
-			var parent = ParentBindingContext;
 			var customField = BindingContext as CustomField;
 			// An empty or null stored value leaves both buttons as they are, so a new field starts
 			// with no answer picked.

@@ -33,7 +33,6 @@ namespace Belvevel.Ops.Views.Templates
         
         private void OnBindingContextChanged(Object sender, EventArgs e)
         {
-            var x = ParentBindingContext;
         }
 
         private static void OnIsReadOnlyPropertyChanged(BindableObject bindable, object oldValue, object newValue)

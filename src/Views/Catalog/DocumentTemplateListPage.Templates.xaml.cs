@@ -18,16 +18,16 @@ namespace Belvevel.Ops.Views.Catalog {
             // The XAML must load before the name lookups. Until then the name scope is empty and
             // every field below would be null.
             global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml (this, typeof(DocumentTemplateListPage));
-            listPage = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>((Xamarin.Forms.Element)this, "listPage");
-            viewModel = Xamarin.Forms.NameScopeExtensions.FindByName<global::Belvevel.Ops.ViewModels.Catalog.DocumentTemplateListViewModel>((Xamarin.Forms.Element)this, "viewModel");
-            TitleView = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>((Xamarin.Forms.Element)this, "TitleView");
-            Title = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>((Xamarin.Forms.Element)this, "Title");
-            SearchButton = Xamarin.Forms.NameScopeExtensions.FindByName<global::Syncfusion.XForms.Buttons.SfButton>((Xamarin.Forms.Element)this, "SearchButton");
-            Search = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>((Xamarin.Forms.Element)this, "Search");
-            BackToTitle = Xamarin.Forms.NameScopeExtensions.FindByName<global::Syncfusion.XForms.Buttons.SfButton>((Xamarin.Forms.Element)this, "BackToTitle");
-            SearchEntry = Xamarin.Forms.NameScopeExtensions.FindByName<global::Belvevel.Ops.Controls.BorderlessEntry>((Xamarin.Forms.Element)this, "SearchEntry");
-            pullToRefresh = Xamarin.Forms.NameScopeExtensions.FindByName<global::Syncfusion.SfPullToRefresh.XForms.SfPullToRefresh>((Xamarin.Forms.Element)this, "pullToRefresh");
-            listView = Xamarin.Forms.NameScopeExtensions.FindByName<global::Belvevel.Ops.Controls.SearchableListView>((Xamarin.Forms.Element)this, "listView");
+            listPage = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>(this, "listPage");
+            viewModel = Xamarin.Forms.NameScopeExtensions.FindByName<global::Belvevel.Ops.ViewModels.Catalog.DocumentTemplateListViewModel>(this, "viewModel");
+            TitleView = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>(this, "TitleView");
+            Title = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>(this, "Title");
+            SearchButton = Xamarin.Forms.NameScopeExtensions.FindByName<global::Syncfusion.XForms.Buttons.SfButton>(this, "SearchButton");
+            Search = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>(this, "Search");
+            BackToTitle = Xamarin.Forms.NameScopeExtensions.FindByName<global::Syncfusion.XForms.Buttons.SfButton>(this, "BackToTitle");
+            SearchEntry = Xamarin.Forms.NameScopeExtensions.FindByName<global::Belvevel.Ops.Controls.BorderlessEntry>(this, "SearchEntry");
+            pullToRefresh = Xamarin.Forms.NameScopeExtensions.FindByName<global::Syncfusion.SfPullToRefresh.XForms.SfPullToRefresh>(this, "pullToRefresh");
+            listView = Xamarin.Forms.NameScopeExtensions.FindByName<global::Belvevel.Ops.Controls.SearchableListView>(this, "listView");
         }
 
         /// <summary>
