@@ -34,9 +34,9 @@ namespace Belvevel.Ops.Tests
         [Fact]
         public void WrongPasswordAlertsAndStaysOnLogin()
         {
-            var text = _app.SignIn("staff@belvevel.test", "wrong");
-            Assert.Contains("[alert] Error", text.Render() + text.Do("ok"));
-            Assert.Contains("LOG IN", text.Render());
+            var screen = _app.SignIn("staff@belvevel.test", "wrong");
+            Assert.Contains("[alert] Error", screen.Render() + screen.Do("ok"));
+            Assert.Contains("LOG IN", screen.Render());
             Assert.Null(App.LoginManager.CurrentUser);
         }
 
