@@ -33,7 +33,7 @@ namespace Belvevel.Ops.Tests
 
         static JsonArray Fields(string fileId) => Store.Of("myfiles").Single(f => (string)f["Id"] == fileId)["CustomFields"].AsArray();
 
-        static string Lines(string screen) => string.Join("|", screen.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
+        static string Lines(string text) => string.Join("|", text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
 
         [Fact]
         public void NewFileListsItsFieldsByOrderAndSaves()

@@ -31,7 +31,7 @@ namespace Belvevel.Ops.Tests
         static Template Hosted() => (Template)typeof(TemplateHostPage).GetField("_template", BindingFlags.NonPublic | BindingFlags.Instance)
             .GetValue(Application.Current.MainPage.Navigation.NavigationStack.Last());
 
-        static int Rows(string screen, string number) => screen.Split('\n').Count(l => l.TrimEnd().EndsWith("] " + number));
+        static int Rows(string text, string number) => text.Split('\n').Count(l => l.TrimEnd().EndsWith("] " + number));
 
         [Fact]
         public void EachStatusTabListsOnlyItsRequisitions()
