@@ -35,7 +35,7 @@ namespace Platform
             signal.Set();
         }
 
-        // Runs work until quiet: nothing ran for quietMs and no async handler is still running (or busy says it waits
+        // Runs work until quiet: nothing ran for quietMs and no async handler is still running (or waitsOnUser says it waits
         // on the user); stops anyway after idleMs with nothing run, or at capMs.
         public void Pump(Func<bool> waitsOnUser, int quietMs = 150, int idleMs = 2000, int capMs = 15000)
         {
