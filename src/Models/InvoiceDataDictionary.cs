@@ -9,7 +9,7 @@ namespace Belvevel.Ops.Models
     /// </summary>
     public class InvoiceDataDictionary : ModelEnumerator<Invoice>
     {
-        public InvoiceDataDictionary(Invoice Invoice) : base(Invoice)
+        public InvoiceDataDictionary(Invoice invoice) : base(invoice)
         {
         }
 

@@ -14,9 +14,9 @@ namespace Belvevel.Ops.Models
     {
         private readonly T _enumeratorModel;
 
-        public ModelEnumerator(T _enumerator)
+        public ModelEnumerator(T model)
         {
-            this._enumeratorModel = _enumerator;
+            this._enumeratorModel = model;
         }
 
         public virtual IEnumerator<KeyValuePair<string, object>> GetEnumerator()
