@@ -39,9 +39,7 @@ namespace Belvevel.Ops.Models
 
         IEnumerator<KeyValuePair<string, object>> IEnumerable<KeyValuePair<string, object>>.GetEnumerator()
         {
-            // The cast always succeeds, because the virtual GetEnumerator already returns the
-            // generic enumerator type.
-            return (IEnumerator<KeyValuePair<string, object>>)this.GetEnumerator();
+            return this.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
