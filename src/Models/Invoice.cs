@@ -105,10 +105,10 @@ namespace Belvevel.Ops.Models
         {
             get
             {
-                Decimal test = this.Price - Math.Truncate(this.Price);
+                Decimal fraction = this.Price - Math.Truncate(this.Price);
                 // Remove(0, 2) strips the leading "0." and assumes Price is not negative, where
                 // the string would start "-0.".
-                return test.ToString("0.00").Remove(0, 2);
+                return fraction.ToString("0.00").Remove(0, 2);
             }
 
         }
