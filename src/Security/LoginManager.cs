@@ -196,12 +196,12 @@ namespace Belvevel.Ops.Security
                         {
                             SocialId = SocialLoginContext.SocialId
                         });
-                        var m = result?.Items?.FirstOrDefault();
-                        if (m == null)
+                        var client = result?.Items?.FirstOrDefault();
+                        if (client == null)
                         {
                             _loginActionStatus = LoginActionStatus.UserNotRegistered;
                         }
-                        else if(!m.Enabled)
+                        else if(!client.Enabled)
                         {
                             _loginActionStatus = LoginActionStatus.UserDisabled;
                         }
@@ -209,7 +209,7 @@ namespace Belvevel.Ops.Security
                         {
                             // The Enabled check uses the search result; the full client record is
                             // then fetched by Id.
-                            CurrentClient = await _belvevelRestService.GetClient(m.Id);
+                            CurrentClient = await _belvevelRestService.GetClient(client.Id);
                             _loginActionStatus = LoginActionStatus.Success;
                         }
             }
