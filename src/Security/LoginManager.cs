@@ -295,8 +295,7 @@ namespace Belvevel.Ops.Security
 
         public async Task<string> GetAccessTokenAsync()
         {
-            var l = await LoginContext.GetAccessToken();
-            return l;
+            return await LoginContext.GetAccessToken();
         }
 
         /// <summary>
