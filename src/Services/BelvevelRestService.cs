@@ -983,7 +983,7 @@ namespace Belvevel.Ops.Services
             {
                 // The body is read and then discarded. Nothing from a successful delete reaches
                 // the caller.
-                var t = await response.Content.ReadAsStringAsync();
+                await response.Content.ReadAsStringAsync();
             }
             else
             {
