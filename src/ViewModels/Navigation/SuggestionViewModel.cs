@@ -70,9 +70,8 @@ namespace Belvevel.Ops.ViewModels.Navigation
                 // The requisition is saved only by the OK handler; leaving via back never saves
                 // it.
                 var newReq = Requisition.CreateNewRequisition(item);
-                var myFileMain = await BelvevelRestService.CreateMyFileFromTemplate(item.Id);
+                var myFile = await BelvevelRestService.CreateMyFileFromTemplate(item.Id);
 
-                var myFileX = myFileMain;
                 await Application.Current.MainPage.Navigation.PushAsync(new TemplateHostPage(new Template
                 {
                     Name = newReq.Number,
@@ -80,7 +79,7 @@ namespace Belvevel.Ops.ViewModels.Navigation
                     Model = new RequisitionViewDataModel
                     {
                         Requisition = newReq,
-                        MyFile = myFileX
+                        MyFile = myFile
                     },
                     PageBackButtonPressedFunc = async () =>
                     {
@@ -97,9 +96,9 @@ namespace Belvevel.Ops.ViewModels.Navigation
                             // Must come first: the returned requisition's Id becomes the file's
                             // SourceId, and newReq is replaced so later code sees the saved copy.
                             newReq = await DataService.BelvevelDataService.Instance.RestService.CreateRequisition(newReq);
-                            myFileX.SourceId = newReq.Id;
+                            myFile.SourceId = newReq.Id;
 
-                            await DataService.BelvevelDataService.Instance.RestService.CreateMyFile(myFileX);
+                            await DataService.BelvevelDataService.Instance.RestService.CreateMyFile(myFile);
                             Settings.RefreshParentView = true;
                             App.Toast(Resources.RequisitionSavedSuccessfully, 3000);
                             // true only after both saves succeed; any failure shows the message
