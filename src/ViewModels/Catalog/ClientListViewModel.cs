@@ -231,7 +231,7 @@ namespace Belvevel.Ops.ViewModels.Catalog
 
                 // ReadCount is replaced with the Count from each response, so the stop check at
                 // the top always uses the latest reply.
-                ReadCount = (int)clients.Count;
+                ReadCount = clients.Count;
 
                 foreach (var client in clients.Items)
                 {
