@@ -144,9 +144,9 @@ namespace Belvevel.Ops.ViewModels.Profile
         private async System.Threading.Tasks.Task UpdateSelectedItemColor(object obj)
         {
             Application.Current.Resources.TryGetValue("Gray-100", out var color);
-            ((VisualElement)(obj as Grid)).BackgroundColor = (Color)color;
+            (obj as Grid).BackgroundColor = (Color)color;
             await System.Threading.Tasks.Task.Delay(100);
-            ((VisualElement)(obj as Grid)).BackgroundColor = Color.Transparent;
+            (obj as Grid).BackgroundColor = Color.Transparent;
         }
     }
 }
