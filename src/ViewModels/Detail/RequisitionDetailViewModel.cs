@@ -278,24 +278,24 @@ namespace Belvevel.Ops.ViewModels.Detail
                     // First() throws when no step has this title. This relies on
                     // LoadRequisitionStatusTrackings having built all four steps. The step for
                     // the current status is rewritten here, and the step before it is marked done.
-                    var item1 = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Submitted.ToString()).First();
-                    item1.TitleStatus = Resources.RequisitionSubmitted;
-                    item1.Date = _model.Requisition.SubmittedDate == null ? String.Empty : _model.Requisition.SubmittedDate.Value.ToShortDateString();
-                    item1.StepStatus = StepStatus.InProgress;
+                    var submittedStep = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Submitted.ToString()).First();
+                    submittedStep.TitleStatus = Resources.RequisitionSubmitted;
+                    submittedStep.Date = _model.Requisition.SubmittedDate == null ? String.Empty : _model.Requisition.SubmittedDate.Value.ToShortDateString();
+                    submittedStep.StepStatus = StepStatus.InProgress;
                     RequisitionStatusTrackings.First(cs => cs.Title == RequisitionStatus.Draft.ToString()).StepStatus = StepStatus.Completed;
                     break;
                 case RequisitionStatus.Processing:
-                    var item2 = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Processing.ToString()).First();
-                    item2.TitleStatus = Resources.RequisitionProcessed;
-                    item2.Date = _model.Requisition.ProcessedDate == null ? String.Empty : _model.Requisition.ProcessedDate.Value.ToShortDateString();
-                    item2.StepStatus = StepStatus.InProgress;
+                    var processingStep = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Processing.ToString()).First();
+                    processingStep.TitleStatus = Resources.RequisitionProcessed;
+                    processingStep.Date = _model.Requisition.ProcessedDate == null ? String.Empty : _model.Requisition.ProcessedDate.Value.ToShortDateString();
+                    processingStep.StepStatus = StepStatus.InProgress;
                     RequisitionStatusTrackings.First(cs => cs.Title == RequisitionStatus.Submitted.ToString()).StepStatus = StepStatus.Completed;
                     break;
                 case RequisitionStatus.Completed:
-                    var item3 = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Completed.ToString()).First();
-                    item3.TitleStatus = Resources.RequisitionCompleted;
-                    item3.Date = _model.Requisition.CompletedDate == null ? String.Empty : _model.Requisition.CompletedDate.Value.ToShortDateString();
-                    item3.StepStatus = StepStatus.Completed;
+                    var completedStep = RequisitionStatusTrackings.Where(cs => cs.Title == RequisitionStatus.Completed.ToString()).First();
+                    completedStep.TitleStatus = Resources.RequisitionCompleted;
+                    completedStep.Date = _model.Requisition.CompletedDate == null ? String.Empty : _model.Requisition.CompletedDate.Value.ToShortDateString();
+                    completedStep.StepStatus = StepStatus.Completed;
                     RequisitionStatusTrackings.First(cs => cs.Title == RequisitionStatus.Processing.ToString()).StepStatus = StepStatus.Completed;
                     break;
                 default:
