@@ -611,14 +611,14 @@ namespace Belvevel.Ops.ViewModels.Detail
                 // null.
                 if (_model.Requisition.Status != RequisitionStatus.Completed)
                 {
-                    Application.Current.Resources.TryGetValue("Next", out object retLaw);
+                    Application.Current.Resources.TryGetValue("Next", out object nextIcon);
                     // The font is referenced as file#family on Android, as the family name on iOS,
                     // and by asset path elsewhere.
                     string iconFontFamily = Device.RuntimePlatform == "Android" ? "UIFontIcons.ttf#UIFontIcons" : (Device.RuntimePlatform == "iOS" ? "UIFontIcons" : @"Assets/UIFontIcons.ttf#UIFontIcons");
 
                     item = new SfRadialMenuItem()
                     {
-                        FontIconText = retLaw as string,
+                        FontIconText = nextIcon as string,
                         IconFontFamily = iconFontFamily
                     };
                     item.ItemTapped += async (sender, e) =>
