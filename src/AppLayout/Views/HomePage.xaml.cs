@@ -66,7 +66,7 @@ namespace Belvevel.Ops.AppLayout.Views {
 
             if (Xamarin.Forms.Device.RuntimePlatform.Equals("iOS", StringComparison.InvariantCulture))
             {
-                (((hostView.Template as Xamarin.Forms.NavigationPage).CurrentPage) as Xamarin.Forms.Page).Layout(new Xamarin.Forms.Rectangle(0, 0, width, height - navigationHeight));
+                (hostView.Template as Xamarin.Forms.NavigationPage).CurrentPage.Layout(new Xamarin.Forms.Rectangle(0, 0, width, height - navigationHeight));
             }
         }
 
