@@ -77,14 +77,14 @@ namespace Belvevel.Ops.Views.Chat
                 profileBorder.Content = profileImage;
 
                 var badgeSetting = new BadgeSetting();
-                ((IDynamicResourceHandler)badgeSetting).SetDynamicResource(BadgeSetting.BackgroundColorProperty, "Green");
+                badgeSetting.SetDynamicResource(BadgeSetting.BackgroundColorProperty, "Green");
                 badgeSetting.SetValue(BadgeSetting.BadgeAlignmentProperty, BadgeAlignment.End);
                 badgeSetting.SetBinding(BadgeSetting.BadgeIconProperty, new Binding("AvailableStatus", converter: (IValueConverter)FindResource("BadgeConverter")));
                 badgeSetting.SetValue(BadgeSetting.BadgePositionProperty, BadgePosition.BottomRight);
                 // BadgeType.None leaves the badge's look to the Green background and the icon that
                 // BadgeConverter picks from AvailableStatus.
                 badgeSetting.SetValue(BadgeSetting.BadgeTypeProperty, BadgeType.None);
-                ((IDynamicResourceHandler)badgeSetting).SetDynamicResource(BadgeSetting.StrokeProperty, "Gray-White");
+                badgeSetting.SetDynamicResource(BadgeSetting.StrokeProperty, "Gray-White");
                 badgeSetting.SetValue(BadgeSetting.StrokeWidthProperty, 1d);
 
                 var badgeView = new SfBadgeView
