@@ -57,8 +57,8 @@ namespace Belvevel.Ops.Interfaces
         Task<Client> MergeClients(string copyToClientId, string copyFromClientId);
         Task<SearchResult<MyFileBase>> GetClientMyFiles(string clientId);
         /// <summary>
-        /// Builds a client file from a template for the given client; the overload at 247 takes no
-        /// client.
+        /// Builds a client file from a template for the given client; the overload with only a
+        /// templateId takes no client.
         /// </summary>
         Task<MyFile> CreateMyFileFromTemplate(string clientId, string templateId);
         Task<SignatureInfo> GetClientSignature(string clientId);
