@@ -846,11 +846,11 @@ namespace Belvevel.Ops.ViewModels.Detail
                 var result = await BelvevelRestService.GetPayments(new PaymentSearch() { SourceId = this._model.Requisition.Id, SortColumn = "CreatedDate", SortDirection = "DESC" });
                 if (result != null && result.Items.Count > 0)
                 {
-                    Application.Current.Resources.TryGetValue("Green", out object retGreen);
+                    Application.Current.Resources.TryGetValue("Green", out object greenColor);
                     result.Items.ForEach(x => TaskNotificationsList.Add(new TaskNotificationsListModel<Payment>()
                     {
                         UserName = x.PaymentType.ToString().Substring(0, 2),
-                        BackgroundColor = (x.PaymentType != PaymentType.Credit) ? Color.Black.ToHex() : ((Color)retGreen).ToHex(),
+                        BackgroundColor = (x.PaymentType != PaymentType.Credit) ? Color.Black.ToHex() : ((Color)greenColor).ToHex(),
                         Description = string.Format($"{((x.PaymentType == PaymentType.Credit) ? Resources.Credit : Resources.Refund)} status: {x.Status}"),
                         Detail = string.Format($"Amount: ${x.Amount}"),
                         TaskID = x.Currency?.ToUpper(),
